@@ -1,0 +1,95 @@
+namespace SecsGem.Core.ItemModel
+{
+    /// <summary>
+    /// Carries signed 32-bit values, each written as 4 bytes.
+    /// </summary>
+    public class IntItem : Item
+    {
+        private const int Size = 4;
+
+        private int[] _intValues;
+
+        /// <summary>
+        /// Each value takes 4 bytes at offset i * Size, little-endian; two values give 8 bytes.
+        /// </summary>
+        public IntItem(params int[] value) : base(DataFormat.U4)
+        {
+            memory = new byte[value.Length * Size];
+            for (var i = 0; i < value.Length; i++)
+            {
+                BinaryConvert.GetBytesLittleEndian(value[i]).CopyTo(memory, i * Size);
+            }
+
+            // The caller's array is kept by reference, so later changes to it alter FirstValue and
+            // GetValue but not the encoded bytes.
+            _intValues = value;
+        }
+
+        public IntItem(byte[] bytes) : base(DataFormat.U4)
+        {
+            // A buffer that is not a whole number of 4-byte values is rejected before copying.
+            if ((bytes.Length % Size) != 0)
+            {
+                throw new System.ArgumentException();
+            }
+
+            memory = new byte[bytes.Length];
+            System.Array.Copy(bytes, 0, memory, 0, bytes.Length);
+
+            _intValues = new int[bytes.Length / Size];
+            for (var i = 0; i < bytes.Length; i += Size)
+            {
+                _intValues[i / Size] = BinaryConvert.GetIntLittleEndian(memory, i);
+            }
+        }
+
+        public override void Add(params string[] values)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override void Add(string name, params int[] values)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override void AddList()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        /// <summary>
+        /// Reports the byte length, not the value count: two values give 8.
+        /// </summary>
+        public override int Count()
+        {
+            return memory.Length;
+        }
+
+        public override string GetString()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override void GetItemBuffer(ref byte[] byt)
+        {
+            byt = new byte[memory.Length];
+            System.Array.Copy(memory, 0, byt, 0, memory.Length);
+        }
+
+        public override void AddItem(Item item)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public override string FirstValue()
+        {
+            return _intValues.Length > 0 ? _intValues[0].ToString() : "";
+        }
+
+        public override string GetValue()
+        {
+            return string.Join(",", _intValues);
+        }
+    }
+}

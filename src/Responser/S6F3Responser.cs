@@ -1,0 +1,18 @@
+using Torrozo.Core.Util;
+using SecsGem.Core.ItemModel;
+using SecsGem.Core.SecsEnumData;
+
+namespace SecsGem.Core.Responser
+{
+    public class S6F3Responser : SecsMessageResponser
+    {
+        public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
+        {
+            var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessage.Header);
+            var ging = SecsACKC6.Accepted;
+            Item replyItem = new BinaryItem(new byte[] { (byte)ging });
+            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
+            return replyRecipe2;
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using SecsGem.Core.EnumData;
+using SecsGem.Core.ItemModel;
+using SecsGem.Core.Operation;
+using SecsGem.Core.Utility;
+using SecsGem.Core.Variables;
+
+namespace SecsGem.Core
+{
+    public class TraceReport
+    {
+        private int _totalRecordCount;
+        private int _interval;
+        private List<int> _svids;
+        private int _arrayCount;
+        private Timer _timer;
+        private string _moduleName;
+        private ushort _deviceId;
+        private List<Item> _statusVariableItems = new List<Item>();
+
+        public int TraceId
+        {
+            get { return _traceId; }
+            set { _traceId = value; }
+        }
+
+        private int _recordCount = 0;
+        private int _traceId;
+
+        public TraceReport(string moduleName, ushort deviceId, int traceId, int totalSample, int interval, int arrayCount, List<int> svids)
+        {
+            _traceId = traceId;
+            _deviceId = deviceId;
+            _totalRecordCount = totalSample;
+            _interval = interval;
+            _arrayCount = arrayCount;
+            _moduleName = moduleName;
+            _svids = _svids = svids.ToList();
+            _timer = new Timer(TickCallback, null, interval, -1);
+        }
+
+        private void TickCallback(object o)
+        {
+            try
+            {
+                _recordCount++;
+                Console.WriteLine(DateTime.Now.ToString(SecsGemDataUtil.GetSystemTimeFormat(_moduleName))+"   "+string.Format("*************************************************Record Count [{0}]*************************************************", _recordCount));
+                BuilderStatusVariables();
+                if ((_statusVariableItems.Count % (_arrayCount * _svids.Count) == 0) || _recordCount == _totalRecordCount)
+                {
+                    SecsMessage secsMessage = SecsSendMessageFactory.CreateS6F1TraceReportMessage(_deviceId, _moduleName, _traceId, _recordCount, _statusVariableItems);
+                    if (secsMessage != null)
+                    {
+                        InnerOperation.DoOperation(_moduleName + SendMessageOperation.SendMessage, secsMessage);
+                        _statusVariableItems.Clear();
+                    }
+                }
+
+                if (_recordCount >= _totalRecordCount)
+                {
+                    _timer.Change(-1, -1);
+                    _timer.Dispose();
+                    SecsGemDataUtil.RemoveTraceReport(_moduleName, _traceId);
+                    return;
+                }
+                if (_interval != 0)
+                {
+                    _timer.Change(_interval, -1);
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        private void BuilderStatusVariables()
+        {
+            for (int i = 0; i < _svids.Count; i++)
+            {
+                StatusVariable statusVariable = SecsGemDataUtil.GetStatusVariableById(_moduleName, _svids[i]);
+
+                if (statusVariable == null)
+                {
+                    _statusVariableItems.Clear();
+                    return;
+                }
+                _statusVariableItems.Add(statusVariable.Value);
+            }
+        }
+    }
+}
