@@ -76,7 +76,7 @@ namespace SecsGem.Core
                     item = CreateStringItem((int)format, contentBytes);
                     startIndex = next + length;
                     break;
-                case (byte)DataFormat.Utf8:
+                case (byte)DataFormat.LocalString:
                     contentBytes = ReadContent(bytes, next, length);
                     item = CreateUtf8Item(contentBytes);
                     startIndex = next + length;

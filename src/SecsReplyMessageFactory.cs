@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.Utility;
 using SecsGem.Core.SecsEnumData;
 using SecsGem.Core.Variables;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.Hsms;
 using SecsGem.Core.ItemModel;

@@ -54,7 +54,7 @@ namespace SecsGem.Core
                     SecsMessage secsMessage = SecsSendMessageFactory.CreateS6F1TraceReportMessage(_deviceId, _moduleName, _traceId, _recordCount, _statusVariableItems);
                     if (secsMessage != null)
                     {
-                        InnerOperation.DoOperation(_moduleName + SendMessageOperation.SendMessage, secsMessage);
+                        InnerOperation.DoOperation(_moduleName + SecsGemConstData.SendMessageOperation, secsMessage);
                         _statusVariableItems.Clear();
                     }
                 }

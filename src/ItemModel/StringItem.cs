@@ -13,7 +13,7 @@ namespace SecsGem.Core.ItemModel
         /// <summary>
         /// Code page 50222 is loaded once for every item.
         /// </summary>
-        public readonly static Encoding Jis8Encoding = Encoding.GetEncoding(50222);
+        public readonly static Encoding Jis8Encoding = CodePagesEncodingProvider.Instance.GetEncoding(50222);
         /// <summary>
         /// SecsString
         /// </summary>

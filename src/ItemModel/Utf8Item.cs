@@ -10,7 +10,7 @@ namespace SecsGem.Core.ItemModel
     {
         private string value;
         public Utf8Item(string value)
-            : base(SecsGem.Core.ItemModel.DataFormat.LocalString)
+            : base(DataFormat.LocalString)
         {
             this.value = value;
             byte[] bytes = encoding.GetBytes(this.value);
@@ -20,7 +20,7 @@ namespace SecsGem.Core.ItemModel
             Array.Copy(bytes, 0, memory, 1, bytes.Length);
         }
         public Utf8Item(byte[] value)
-            : base(SecsGem.Core.ItemModel.DataFormat.LocalString)
+            : base(DataFormat.LocalString)
         {
             // At least two bytes are required, the marker and one text byte, so an empty string
             // cannot be read back.

@@ -1,5 +1,5 @@
 using System;
-using Torrozo.Core.RT.SCCore;
+using Aitex.Core.RT.SCCore;
 using log4net;
 using log4net.Appender;
 using log4net.Core;

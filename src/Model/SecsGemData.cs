@@ -1,5 +1,5 @@
 using System.Collections.Concurrent;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.Variables;
 using System.Collections.Generic;

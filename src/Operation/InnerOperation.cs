@@ -1,5 +1,5 @@
 using System;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using System.Collections.Concurrent;
 
 namespace SecsGem.Core.Operation

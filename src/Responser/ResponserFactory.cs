@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Aitex.Core.Util;
+using SecsGem.Core.Constant;
 
 namespace SecsGem.Core.Responser
 {
@@ -42,6 +43,7 @@ namespace SecsGem.Core.Responser
             {CodeUtil.S6F17, Singleton<S6F17Responser>.Instance},
             {CodeUtil.S6F19, Singleton<S6F19Responser>.Instance},
             {CodeUtil.S6F21, Singleton<S6F21Responser>.Instance},
+            {CodeUtil.S6F23, Singleton<S6F23Responser>.Instance},
         };
 
         public static SecsMessageResponser CreateResponser(SecsMessage secsMessage)

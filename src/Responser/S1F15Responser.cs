@@ -21,7 +21,7 @@ namespace SecsGem.Core.Responser
             // off-line; the acknowledge byte is zero either way.
             if (controlstate != ControlState.EquipmentOffline)
             {
-               InnerOperation.DoOperation(moduleName + OperationName.ControlStateChange, new object[] { ControlState.HostOffline });
+               InnerOperation.DoOperation(moduleName + SecsGemConstData.ControlStateChangedOperation, new object[] { ControlState.HostOffline });
                
             }
             return new SecsMessage(replyHeader, replyItem, false);

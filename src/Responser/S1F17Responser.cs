@@ -32,7 +32,7 @@ namespace SecsGem.Core.Responser
             // settled, so a refused or already on-line request changes nothing.
             if (controlStateEstablishRel == SecsONLACK.Accepted)
             {
-                InnerOperation.DoOperation(moduleName + OperationName.ControlStateChange, new object[] { ControlState.AttemptOnline });
+                InnerOperation.DoOperation(moduleName + SecsGemConstData.ControlStateChangedOperation, new object[] { ControlState.AttemptOnline });
             }
             return new SecsMessage(replyHeader, optionCode, false);
         }

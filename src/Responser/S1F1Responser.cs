@@ -26,7 +26,7 @@ namespace SecsGem.Core.Responser
             }
   
             //deal with control state model
-            InnerOperation.DoOperation(moduleName + OperationName.ControlStateChange, new object[] { ControlState.AttemptOnline });
+            InnerOperation.DoOperation(moduleName + SecsGemConstData.ControlStateChangedOperation, new object[] { ControlState.AttemptOnline });
             return new SecsMessage(replyHeader, replyItem,false);
         }
   

@@ -114,7 +114,7 @@ namespace SecsGem.Core.Responser
                 if (!item.IsArray)
                 {
                     equipmentConstant.Value = item.GetValue();
-                    InnerOperation.DoOperation(moduleName + OperationName.SetEquipmentConstant, new object[] { equipmentConstant.LogicalName ,item.GetValue() });
+                    InnerOperation.DoOperation(moduleName + SecsGemConstData.SaveEquipmentConstantOperation, new object[] { equipmentConstant.LogicalName ,item.GetValue() });
                 }
                 return SecsEAC.Acknowledge;
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Torrozo.Core.RT.Log;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.SecsEnumData;
 using SecsGem.Core.Utility;

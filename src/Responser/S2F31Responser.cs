@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.SecsEnumData;
 using SecsGem.Core.Utility;

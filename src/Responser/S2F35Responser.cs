@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Operation;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Operation;

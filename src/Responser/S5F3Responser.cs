@@ -1,5 +1,4 @@
-using Torrozo.Core.RT.Log;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Operation;

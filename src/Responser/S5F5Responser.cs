@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Utility;
 using SecsGem.Core.Variables;

@@ -1,4 +1,4 @@
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Utility;
 using SecsGem.Core.Variables;

@@ -1,7 +1,7 @@
 using SecsGem.Core.Utility;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Variables;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 namespace SecsGem.Core.Responser
 {
     /// <summary>

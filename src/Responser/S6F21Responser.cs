@@ -1,6 +1,6 @@
 using SecsGem.Core.Utility;
 using SecsGem.Core.Variables;
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
 namespace SecsGem.Core.Responser
 {

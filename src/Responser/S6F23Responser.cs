@@ -8,7 +8,7 @@ namespace SecsGem.Core.Responser
 {
     public class S6F23Responser : SecsMessageResponser
     {
-        public override SecsMessage Reply(SecsMessage secsMessage)
+        public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
             SecsMessageHeader response = Singleton< SecsMessageHeaderBuilder> .Instance
                 .BuilderReplyHeader(secsMessage.Header);

@@ -123,8 +123,8 @@ namespace SecsGem.Core.Spooling
         /// </summary>
         private void RegisterEvents()
         {
-            EV.Subscribe(new EventItem(SpoolingCommonDefinePanel.eventManualSpooling, SpoolingCommonDefinePanel.eventActive, SpoolingCommonDefinePanel.eventActiveComment));
-            EV.Subscribe(new EventItem(SpoolingCommonDefinePanel.eventManualSpooling, SpoolingCommonDefinePanel.eventInactive, SpoolingCommonDefinePanel.eventInactiveComment));
+            EV.Subscribe(new EventItem(SpoolingCommonDefinePanel.eventManualSpooling, eventSpoolingActivated, SpoolingCommonDefinePanel.eventActiveComment));
+            EV.Subscribe(new EventItem(SpoolingCommonDefinePanel.eventManualSpooling, eventSpoolingDeactivated, SpoolingCommonDefinePanel.eventInactiveComment));
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace SecsGem.Core.Spooling
                 spoolActivateTime = DateTime.Now;
                 spoolDeactivateTime = default(DateTime);
                 spoolingState = SpoolingState.Active;
-                EV.Notify(SpoolingCommonDefinePanel.eventActive);
+                EV.Notify(eventSpoolingActivated);
             }
         }
 
@@ -194,7 +194,7 @@ namespace SecsGem.Core.Spooling
             // The stop time is left as is, so it can still show when the ring last filled.
             spoolActivateTime = default(DateTime);
             spoolingState = SpoolingState.InActive;
-            EV.Notify(SpoolingCommonDefinePanel.eventInactive);
+            EV.Notify(eventSpoolingDeactivated);
         }
 
         /// <summary>

@@ -161,7 +161,7 @@ namespace SecsGem.Core.Spooling
                 return false;
             }
 
-            if (message.Header.SType != SecsEnumData.SecsSType.Data)
+            if (message.Header.SType != EnumData.SType.DataMessage)
             {
                 LogUtil.Error(SpoolingCommonDefinePanel.logSpoolingDataMessageOnly);
 

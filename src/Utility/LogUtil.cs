@@ -19,7 +19,7 @@ namespace SecsGem.Core.Utility
         {
             if (logger == null)
             {
-                logger = new SecsGem.Core.Log.Logger();
+                logger = new SecsGem.Core.Log.Logger("SecsGem");
             }
         }
 

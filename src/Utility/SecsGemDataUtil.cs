@@ -1,4 +1,5 @@
-using Torrozo.Core.Util;
+using Aitex.Core.Util;
+using SecsGem.Core.Constant;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.Model;
 using SecsGem.Core.Variables;

@@ -3,7 +3,7 @@ namespace SecsGem.Core.Validator
     #region Using Directives
 
     using System.Collections.Generic;
-    using Torrozo.Core.Util;
+    using Aitex.Core.Util;
 
     #endregion Using Directives
 

@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using SecsGem.Core.Constant;
 
 namespace SecsGem.Core.Variables
 {
