@@ -46,9 +46,9 @@ namespace SecsGem.Core
         {
             if (header.HeaderType == HeaderType.Hsms)
             {
-                // The DeviceId is not copied, so an HSMS reply keeps the default device id.
                 return new SecsHsmsMessageHeader
                 {
+                    DeviceId = header.DeviceId,
                     Stream = header.Stream,
                     Function = (byte)(header.Function == 0 ? 0 : header.Function + 1),
                     SType = SType.DataMessage,
@@ -63,6 +63,8 @@ namespace SecsGem.Core
             SecsSerialMessageHeader serialHeader = (SecsSerialMessageHeader)header;
             return new SecsSerialMessageHeader
             {
+                DeviceId = serialHeader.DeviceId,
+                HeaderType = HeaderType.Serial,
                 Stream = serialHeader.Stream,
                 Function = (byte)(serialHeader.Function == 0 ? 0 : serialHeader.Function + 1),
                 Rbit = 1,

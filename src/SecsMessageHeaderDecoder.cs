@@ -20,7 +20,7 @@ namespace SecsGem.Core
                 HeaderType = HeaderType.Hsms,
                 DeviceId = BitConverter.ToUInt16(deviceIdArray, 0),
                 ReplyFlag = ((deviceIdH & 0x80) != 0),
-                Stream = (byte)(deviceIdH & 0x3f),
+                Stream = (byte)(deviceIdH & 0x7f),
                 Function = (byte)buffer[3],
                 SType = (SType)buffer[5],
                 TransactionId = (int)BitConverter.ToInt32(transaction, 0)
@@ -38,7 +38,7 @@ namespace SecsGem.Core
             byte[] deviceidArray = new byte[] { buffer[1], highByte };
             header.DeviceId = BitConverter.ToUInt16(deviceidArray, 0);
             header.ReplyFlag = ((deviceIdH & 0x80) != 0);
-            header.Stream = (byte)(deviceIdH & 0x3f);
+            header.Stream = (byte)(deviceIdH & 0x7f);
             header.Function = (byte)buffer[3];
             // The top bit of byte 4 is the E bit, and the remaining 15 bits across bytes 4 and 5
             // are the block number.

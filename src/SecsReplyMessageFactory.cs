@@ -166,6 +166,8 @@ namespace SecsGem.Core
         private static SecsMessage CreateErrorMessagetReply_Local(SecsMessageHeader sender)
         {
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(sender);
+            // An S9 error goes out with the function set above, not the reply function after it.
+            replyHeader.Function = sender.Function;
             byte[] buffer = null;
             // Encoding has to happen after the header is rebuilt, so the bytes hold the S9 stream
             // and function.

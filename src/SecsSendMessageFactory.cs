@@ -114,7 +114,7 @@ namespace SecsGem.Core
             for (int i = 0; i < equipmentConstants.Count; i++)
             {
                 Item item = new ListItem();
-                item.AddItem(new ByteItem((byte)equipmentConstants[i].Id));
+                item.AddItem(new IntItem(equipmentConstants[i].Id));
                 item.AddItem(equipmentConstants[i].ItemValue);
                 dataItemList.AddItem(item);
             }

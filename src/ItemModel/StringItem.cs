@@ -54,12 +54,11 @@ namespace SecsGem.Core.ItemModel
         }
 
         /// <summary>
-        /// Returns the character count, which can differ from the encoded byte count for JIS-8
-        /// text.
+        /// Returns the encoded byte count, the length of the item's body.
         /// </summary>
         public override int Count()
         {
-            return _info.Length;
+            return memory.Length;
         }
 
         public override string GetString()

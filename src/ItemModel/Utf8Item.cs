@@ -61,8 +61,8 @@ namespace SecsGem.Core.ItemModel
 
         public override int Count()
         {
-            // Counts UTF-16 characters, not encoded bytes; "é" counts 1 but takes 2 bytes.
-            return value.Length;
+            // The body's byte count: the marker byte and the UTF-8 bytes.
+            return memory.Length;
         }
 
         public override string GetString()

@@ -67,11 +67,11 @@ namespace SecsGem.Core.Validator
             ,{"S1F21", Singleton<IdValidator>.Instance}
             ,{"S2F15", Singleton<S2F15Validator>.Instance}
             ,{"S2F17", Singleton<HeaderOnlyValidator>.Instance}
-            ,{"S2F31", Singleton<SingleIntegerValidator>.Instance}
+            ,{"S2F31", Singleton<SingleValidator>.Instance}
             ,{"S2F23", Singleton<S2F23Validator>.Instance}
             ,{"S2F24", Singleton<SingleValidator>.Instance}
             ,{"S2F26", Singleton<IdValidator>.Instance}
-            ,{"S2F29", Singleton<SingleValidator>.Instance}
+            ,{"S2F29", Singleton<IdValidator>.Instance}
             ,{"S2F33", Singleton<S2F33Validator>.Instance}
             ,{"S2F35", Singleton<S2F35Validator>.Instance}
             ,{"S2F37", Singleton<S2F37Validator>.Instance}
@@ -97,7 +97,7 @@ namespace SecsGem.Core.Validator
             ,{"S6F21", Singleton<SingleIntegerValidator>.Instance}
             ,{"S6F23", Singleton<SingleIntegerValidator>.Instance}
             ,{"S6F25", Singleton<SingleIntegerValidator>.Instance}
-            ,{"S7F2", Singleton<S7F3Validator>.Instance}
+            ,{"S7F3", Singleton<S7F3Validator>.Instance}
             ,{"S7F4", Singleton<SingleValidator>.Instance}
             ,{"S7F17", Singleton<S7F17Validator>.Instance}
             ,{"S7F19", Singleton<HeaderOnlyValidator>.Instance}
