@@ -11,7 +11,7 @@ namespace SecsGem.Core.Validator
 
     /// <summary>
     /// Checks a two-item list where each item may be either a string or an integer; the factory
-    /// registers it under S7F2.
+    /// registers it under S7F3.
     /// </summary>
     public class S7F3Validator : SecsMessageValidator
     {
