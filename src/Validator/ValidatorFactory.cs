@@ -110,7 +110,7 @@ namespace SecsGem.Core.Validator
             ,{"S16F15", Singleton<S16F15Validator>.Instance}
             ,{"S16F17", Singleton<S16F17Validator>.Instance}
             ,{"S16F19", Singleton<HeaderOnlyValidator>.Instance}
-            ,{"S16F23", Singleton<HeaderOnlyValidator>.Instance}
+            ,{"S16F23", Singleton<S16F23Validator>.Instance}
             ,{"S16F27", Singleton<S16F27Validator>.Instance}
         };
     }
