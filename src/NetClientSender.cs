@@ -294,7 +294,12 @@ namespace SecsGem.Core
 
                             _queue.TryDequeue(out msgData);
 
-                            _queue.Enqueue(msgData);
+                            // Past three retries the message is not put back; it goes to spooling
+                            // below.
+                            if (msgData.GetRetryCount() <= 3)
+                            {
+                                _queue.Enqueue(msgData);
+                            }
                         }
 
                         //不管发送成功还是没有发送成功，都要把等待回复的变量清空
@@ -310,8 +315,6 @@ namespace SecsGem.Core
                     if (msgData.GetRetryCount() > 3)
                     {
                          SecsGem.Core.Utility.LogUtil.Error("由于重试的次数达到了3次，因此本次消息不在发送，开始进入spooling");
-
-                        _queue.TryDequeue(out msgData);
 
                         if (StreamFunctionUtil.CheckNeedBackToSpooling(msgData.GetSecsMessage()))
                         {
