@@ -1,4 +1,5 @@
 using System;
+using Aitex.Core.Util;
 using SecsGem.Core;
 using SecsGem.Core.Encoder;
 using SecsGem.Core.EnumData;
@@ -6,6 +7,7 @@ using SecsGem.Core.Hsms;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Model;
 using SecsGem.Core.Responser;
+using SecsGem.Core.Spooling;
 using SecsGem.Core.Utility;
 using SecsGem.Core.Validator;
 using SecsGem.Core.Variables;
@@ -69,6 +71,10 @@ namespace HostFrames
             equipmentVariables.SystemInfo.Name = "HostFrames";
             equipmentVariables.SystemInfo.Version = "1.0";
             SecsGemDataUtil.Init(ModuleName, new SecsGemData { EquipmentVariables = equipmentVariables });
+
+            // Spooling: the stream/function filter and the spool that S6F23 purges or transmits.
+            GlobalData.EquipmentVariables = equipmentVariables;
+            Singleton<SpoolingManager>.Instance.Initialiize();
 
             SecsGemDataUtil.InitStatusVariable(ModuleName, new StatusVariable { Id = 1, LogicalName = "Clock", ValueType = DataFormat.Ascii, Value = new StringItem(DataFormat.Ascii, "2026121408000000") });
             SecsGemDataUtil.InitStatusVariable(ModuleName, new StatusVariable { Id = 2, LogicalName = "Temperature", ValueType = DataFormat.U4, Value = new IntItem(25) });
