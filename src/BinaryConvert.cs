@@ -9,12 +9,11 @@ namespace SecsGem.Core
     public class BinaryConvert
     {
         /// <summary>
-        /// The sbyte overload widens to short and skips the reversal, so it returns two bytes in
-        /// host order.
+        /// The sbyte overload returns its single two's-complement byte, so no reordering is needed.
         /// </summary>
         public static byte[] GetBytesLittleEndian(sbyte value)
         {
-            byte[] result = BitConverter.GetBytes((short)value);
+            byte[] result = new byte[] { (byte)value };
             return result;
         }
 

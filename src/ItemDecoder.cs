@@ -42,17 +42,17 @@ namespace SecsGem.Core
             {
                 case (byte)DataFormat.I8:
                     contentBytes = ReadContent(bytes, next, length);
-                    item = CreateULongItem(contentBytes);
+                    item = CreateLongItem(contentBytes);
                     startIndex = next + length;
                     break;
                 case (byte)DataFormat.I4:
                     contentBytes = ReadContent(bytes, next, length);
-                    item = CreateUIntItem(contentBytes);
+                    item = CreateIntItem(contentBytes);
                     startIndex = next + length;
                     break;
                 case (byte)DataFormat.I2:
                     contentBytes = ReadContent(bytes, next, length);
-                    item = CreateUShortItem(contentBytes);
+                    item = CreateShortItem(contentBytes);
                     startIndex = next + length;
                     break;
                 case (byte)DataFormat.F4:
@@ -67,7 +67,7 @@ namespace SecsGem.Core
                     break;
                 case (byte)DataFormat.U4:
                     contentBytes = ReadContent(bytes, next, length);
-                    item = CreateIntItem(contentBytes);
+                    item = CreateUIntItem(contentBytes);
                     startIndex = next + length;
                     break;
                 case (byte)DataFormat.Ascii:
@@ -83,12 +83,12 @@ namespace SecsGem.Core
                     break;
                 case (byte)DataFormat.U8:
                     contentBytes = ReadContent(bytes, next, length);
-                    item = CreateLongItem(contentBytes);
+                    item = CreateULongItem(contentBytes);
                     startIndex = next + length;
                     break;
                 case (byte)DataFormat.U2:
                     contentBytes = ReadContent(bytes, next, length);
-                    item = CreateShortItem(contentBytes);
+                    item = CreateUShortItem(contentBytes);
                     startIndex = next + length;
                     break;
                 case (byte)DataFormat.Boolean:

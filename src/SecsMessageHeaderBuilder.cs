@@ -49,6 +49,7 @@ namespace SecsGem.Core
                 return new SecsHsmsMessageHeader
                 {
                     DeviceId = header.DeviceId,
+                    HeaderType = HeaderType.Hsms,
                     Stream = header.Stream,
                     Function = (byte)(header.Function == 0 ? 0 : header.Function + 1),
                     SType = SType.DataMessage,

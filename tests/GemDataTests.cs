@@ -149,7 +149,8 @@ namespace SecsGem.Core.Tests
         [Theory]
         [InlineData(DataFormat.Ascii, "x", DataFormat.Ascii)]
         [InlineData(DataFormat.Boolean, "true", DataFormat.Boolean)]
-        [InlineData(DataFormat.U4, "7", DataFormat.U4)]
+        [InlineData(DataFormat.U4, "4294967295", DataFormat.U4)]
+        [InlineData(DataFormat.I4, "-7", DataFormat.I4)]
         [InlineData(DataFormat.U2, "7", DataFormat.U2)]
         [InlineData(DataFormat.U8, "7", DataFormat.U8)]
         [InlineData(DataFormat.F8, "7.5", DataFormat.F8)]
@@ -162,6 +163,7 @@ namespace SecsGem.Core.Tests
             Assert.Equal(value, item.GetValue(), ignoreCase: true);
             Assert.Equal(itemFormat, ItemUtil.GetItem(format, value).Format);
             Assert.Equal(0, ItemUtil.GetEmptyItem(format).Count());
+            Assert.Equal(itemFormat, ItemUtil.GetEmptyItem(format).Format);
         }
 
         [Fact]
@@ -188,6 +190,7 @@ namespace SecsGem.Core.Tests
             Assert.Equal("Denied. At least one constant out of range", EnumUtil.GetEnumDescription(SecsGem.Core.SecsEnumData.SecsEAC.DeniedOutOfRange));
             Assert.Equal("HostOffline", EnumUtil.GetEnumDescription(ControlState.HostOffline));
             Assert.Equal(new byte[] { 0x12, 0x34 }, BinaryConvert.GetBytesLittleEndian((short)0x1234));
+            Assert.Equal(new byte[] { 0xFF }, BinaryConvert.GetBytesLittleEndian((sbyte)-1));
             Assert.Equal(0x01020304, BinaryConvert.GetIntLittleEndian(new byte[] { 0, 1, 2, 3, 4 }, 1));
             Assert.Equal(-2.5, BinaryConvert.GetDoubleLittleEndian(BinaryConvert.GetBytesLittleEndian(-2.5), 0));
             Assert.Equal(ulong.MaxValue - 1, BinaryConvert.GetULongLittleEndian(BinaryConvert.GetBytesLittleEndian(ulong.MaxValue - 1), 0));

@@ -27,8 +27,8 @@ namespace SecsGem.Core.Tests
                 SecsMessage second = link.Read();
                 link.Answer(second);
 
-                Assert.Equal("S1F3 W <L <U4 1> >.", Sml(first));
-                Assert.Equal("S1F3 W <L <U4 2> >.", Sml(second));
+                Assert.Equal("S1F3 W <L <I4 1> >.", Sml(first));
+                Assert.Equal("S1F3 W <L <I4 2> >.", Sml(second));
                 Assert.True(Link.Within(() => link.Sender.GetQueueCount() == 0));
             }
         }

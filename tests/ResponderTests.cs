@@ -43,7 +43,7 @@ namespace SecsGem.Core.Tests
 
         private static Item U(int value)
         {
-            return new IntItem(value);
+            return new UIntItem((uint)value);
         }
 
         private static string Answer(byte stream, byte function, Item body)
@@ -73,7 +73,7 @@ namespace SecsGem.Core.Tests
         [Fact]
         public void S1F11_StatusNamelist_AnswersIdNameAndUnits()
         {
-            Assert.Equal("S1F12 <L <L <U4 1> <A \"State\"> <A > > <L <U4 9> <A > <A > > >.", Answer(1, 11, L(U(1), U(9))));
+            Assert.Equal("S1F12 <L <L <I4 1> <A \"State\"> <A > > <L <I4 9> <A > <A > > >.", Answer(1, 11, L(U(1), U(9))));
         }
 
         [Fact]
@@ -195,7 +195,7 @@ namespace SecsGem.Core.Tests
         public void S2F29_ConstantsNamelist_AnswersLimitsAndDefault()
         {
             Assert.Equal(
-                "S2F30 <L <L <U4 100> <A \"T3\"> <U4 1> <U4 120> <U4 45> <A > > <L <U4 7> <A > <A > <A > <A > <A > > >.",
+                "S2F30 <L <L <I4 100> <A \"T3\"> <U4 1> <U4 120> <U4 45> <A > > <L <I4 7> <A > <A > <A > <A > <A > > >.",
                 Answer(2, 29, L(U(100), U(7))));
         }
 
@@ -303,7 +303,7 @@ namespace SecsGem.Core.Tests
         [Fact]
         public void S5F5_ListAlarms_AnswersCodeIdAndText()
         {
-            Assert.Equal("S5F6 <L <L <B 128> <U4 1000> <A \"Too hot\"> > <L <B > <U4 1001> <A > > >.", Answer(5, 5, new IntItem(1000, 1001)));
+            Assert.Equal("S5F6 <L <L <B 128> <I4 1000> <A \"Too hot\"> > <L <B > <I4 1001> <A > > >.", Answer(5, 5, new IntItem(1000, 1001)));
         }
 
         [Fact]
@@ -311,7 +311,7 @@ namespace SecsGem.Core.Tests
         {
             SecsGemDataUtil.InitAlarm(M, new AlarmVariable { Id = 1001, LogicalName = "Door", Description = "Door open", Enabled = false });
 
-            Assert.Equal("S5F8 <L <L <B 128> <U4 1000> <A \"Too hot\"> > >.", Answer(5, 7, null));
+            Assert.Equal("S5F8 <L <L <B 128> <I4 1000> <A \"Too hot\"> > >.", Answer(5, 7, null));
         }
 
         [Fact]
@@ -321,9 +321,9 @@ namespace SecsGem.Core.Tests
             SecsGemDataUtil.LinkReportUnderCollectionEvemt(M, 200, new List<int> { 5 });
             SecsGemDataUtil.GetDataVariableById(M, 10).Value = A("LOT1");
 
-            Assert.Matches("^S6F16 <L <U4 \\d+> <U4 200> <L <L <U4 5> <L <U4 25> <A \"LOT1\"> > > > >.$", Answer(6, 15, U(200)));
-            Assert.Matches("^S6F18 <L <U4 \\d+> <U4 200> <L <L <U4 5> <L <L <U4 2> <U4 25> > <L <U4 10> <A \"LOT1\"> > > > > >.$", Answer(6, 17, U(200)));
-            Assert.Matches("^S6F16 <L <U4 \\d+> <U4 299> <L > >.$", Answer(6, 15, U(299)));
+            Assert.Matches("^S6F16 <L <I4 \\d+> <I4 200> <L <L <I4 5> <L <U4 25> <A \"LOT1\"> > > > >.$", Answer(6, 15, U(200)));
+            Assert.Matches("^S6F18 <L <I4 \\d+> <I4 200> <L <L <I4 5> <L <L <I4 2> <U4 25> > <L <I4 10> <A \"LOT1\"> > > > > >.$", Answer(6, 17, U(200)));
+            Assert.Matches("^S6F16 <L <I4 \\d+> <I4 299> <L > >.$", Answer(6, 15, U(299)));
         }
 
         [Fact]
@@ -331,8 +331,8 @@ namespace SecsGem.Core.Tests
         {
             DefineReport5();
 
-            Assert.Equal("S6F20 <L <U4 5> <L <U4 25> <A > > >.", Answer(6, 19, U(5)));
-            Assert.Equal("S6F22 <L <U4 5> <L <L <U4 2> <U4 25> > <L <U4 10> <A > > > >.", Answer(6, 21, U(5)));
+            Assert.Equal("S6F20 <L <I4 5> <L <U4 25> <A > > >.", Answer(6, 19, U(5)));
+            Assert.Equal("S6F22 <L <I4 5> <L <L <I4 2> <U4 25> > <L <I4 10> <A > > > >.", Answer(6, 21, U(5)));
             Assert.Equal("S6F20 <L <U2 > <L > >.", Answer(6, 19, U(6)));
         }
 

@@ -29,7 +29,7 @@ namespace SecsGem.Core.Tests
 
             SecsMessage trace;
             Assert.True(sent.TryTake(out trace, 5000));
-            Assert.Matches("^S6F1 W <L <U4 3> <U4 2> <A \"\\d{16}\"> <L <A \"IDLE\"> <U4 25> <A \"IDLE\"> <U4 25> > >.$", Sml(Wire(trace)));
+            Assert.Matches("^S6F1 W <L <I4 3> <I4 2> <A \"\\d{16}\"> <L <A \"IDLE\"> <U4 25> <A \"IDLE\"> <U4 25> > >.$", Sml(Wire(trace)));
             Assert.True(Link.Within(() => !SecsGemDataUtil.IsTraceReportContained(module, 3)));
             Assert.False(sent.TryTake(out trace, 700));
         }

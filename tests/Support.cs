@@ -100,7 +100,7 @@ namespace SecsGem.Core.Tests
             equipmentVariables.SystemInfo.Version = "2.1";
             SecsGemDataUtil.Init(name, new SecsGemData { EquipmentVariables = equipmentVariables });
             SecsGemDataUtil.InitStatusVariable(name, new StatusVariable { Id = 1, LogicalName = "State", ValueType = DataFormat.Ascii, Value = A("IDLE") });
-            SecsGemDataUtil.InitStatusVariable(name, new StatusVariable { Id = 2, LogicalName = "Temp", ValueType = DataFormat.U4, Value = new IntItem(25) });
+            SecsGemDataUtil.InitStatusVariable(name, new StatusVariable { Id = 2, LogicalName = "Temp", ValueType = DataFormat.U4, Value = new UIntItem(25) });
             SecsGemDataUtil.InitDataVariable(name, new DataVariable { Id = 10, LogicalName = "LotId", ValueType = DataFormat.Ascii });
             SecsGemDataUtil.InitEquipmentConstant(name, new EquipmentConstant { Id = 100, LogicalName = "T3", ValueType = DataFormat.U4, Value = "45", Min = "1", Max = "120", DefaultValue = "45" });
             SecsGemDataUtil.InitAlarm(name, new AlarmVariable { Id = 1000, LogicalName = "OverHeat", Description = "Too hot", Enabled = true });

@@ -17,7 +17,7 @@ namespace SecsGem.Core.Tests
     {
         private static Item U(int value)
         {
-            return new IntItem(value);
+            return new UIntItem((uint)value);
         }
 
         private static Item Many(int count, Item item)

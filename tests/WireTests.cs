@@ -30,7 +30,7 @@ namespace SecsGem.Core.Tests
 
             byte[] frame = new SecsMessageEncoder().EncodeMessage(message);
 
-            Assert.Equal(Hex("00000012 0001 8103 0000 00000007 0101 B104 00000002"), frame);
+            Assert.Equal(Hex("00000012 0001 8103 0000 00000007 0101 7104 00000002"), frame);
         }
 
         [Fact]
@@ -62,13 +62,13 @@ namespace SecsGem.Core.Tests
         [InlineData("21 02 05FF", DataFormat.Binary, "5,255")]
         [InlineData("25 02 0100", DataFormat.Boolean, "True,False")]
         [InlineData("41 03 414243", DataFormat.Ascii, "ABC")]
-        [InlineData("61 08 FFFFFFFFFFFFFFFF", DataFormat.U8, "18446744073709551615")]
+        [InlineData("61 08 FFFFFFFFFFFFFFFF", DataFormat.I8, "-1")]
         [InlineData("65 01 FF", DataFormat.Binary, "255")]
-        [InlineData("69 02 FFFE", DataFormat.U2, "65534")]
-        [InlineData("71 04 FFFFFFFE", DataFormat.U4, "4294967294")]
+        [InlineData("69 02 FFFE", DataFormat.I2, "-2")]
+        [InlineData("71 04 FFFFFFFE", DataFormat.I4, "-2")]
         [InlineData("81 08 4004000000000000", DataFormat.F8, "2.5")]
         [InlineData("91 04 C0200000", DataFormat.F4, "-2.5")]
-        [InlineData("A1 08 FFFFFFFFFFFFFFFF", DataFormat.U8, "-1")]
+        [InlineData("A1 08 FFFFFFFFFFFFFFFF", DataFormat.U8, "18446744073709551615")]
         [InlineData("A5 01 07", DataFormat.Binary, "7")]
         [InlineData("A9 04 00010002", DataFormat.U2, "1,2")]
         [InlineData("B1 04 0000012C", DataFormat.U4, "300")]
@@ -94,8 +94,19 @@ namespace SecsGem.Core.Tests
             SecsMessage decoded = Wire(new SecsMessage(new SecsHsmsMessageHeader { Stream = 6, Function = 11 }, body));
 
             Assert.Equal(
-                "S6F11 <L <B 1,2> <Boolean True> <B 9> <F8 1.5> <F4 0.25> <U4 70000> <U8 -5> <B 255> <U2 -2> <U4 8> <U8 9> <U2 10> <A \"text\"> <L <L > <L <U4 1,2> > > >.",
+                "S6F11 <L <B 1,2> <Boolean True> <B 9> <F8 1.5> <F4 0.25> <I4 70000> <I8 -5> <B 255> <I2 -2> <U4 8> <U8 9> <U2 10> <A \"text\"> <L <L > <L <I4 1,2> > > >.",
                 Sml(decoded));
+        }
+
+        [Fact]
+        public void Encode_TagsUnsignedAndSignedBytes()
+        {
+            byte[] bytes = null;
+            new ByteItem(200).Encode(ref bytes);
+            Assert.Equal(Hex("A5 01 C8"), bytes);
+
+            new SbyteItem(-1).Encode(ref bytes);
+            Assert.Equal(Hex("65 01 FF"), bytes);
         }
 
         [Theory]
@@ -176,7 +187,7 @@ namespace SecsGem.Core.Tests
         {
             SecsMessage message = new SecsMessage(new SecsHsmsMessageHeader { Stream = 1, Function = 4, TransactionId = 9 }, L(A("IDLE"), A(string.Empty), new IntItem(25)));
 
-            Assert.Equal("S1F4 H>9.\n    <L \n        <A \"IDLE\">\n        <A >\n        <U4 25>\n    >.", SmlSerializationUtil.SerializeItemToString(message).Replace("\r", string.Empty));
+            Assert.Equal("S1F4 H>9.\n    <L \n        <A \"IDLE\">\n        <A >\n        <I4 25>\n    >.", SmlSerializationUtil.SerializeItemToString(message).Replace("\r", string.Empty));
             Assert.Equal("S1F1 H>9. W.", SmlSerializationUtil.SerializeItemToString(new SecsMessage(new SecsHsmsMessageHeader { Stream = 1, Function = 1, TransactionId = 9, ReplyFlag = true }, null)));
         }
 

@@ -77,7 +77,7 @@ namespace HostFrames
             Singleton<SpoolingManager>.Instance.Initialiize();
 
             SecsGemDataUtil.InitStatusVariable(ModuleName, new StatusVariable { Id = 1, LogicalName = "Clock", ValueType = DataFormat.Ascii, Value = new StringItem(DataFormat.Ascii, "2026121408000000") });
-            SecsGemDataUtil.InitStatusVariable(ModuleName, new StatusVariable { Id = 2, LogicalName = "Temperature", ValueType = DataFormat.U4, Value = new IntItem(25) });
+            SecsGemDataUtil.InitStatusVariable(ModuleName, new StatusVariable { Id = 2, LogicalName = "Temperature", ValueType = DataFormat.U4, Value = new UIntItem(25) });
             SecsGemDataUtil.InitEquipmentConstant(ModuleName, new EquipmentConstant { Id = 100, LogicalName = "T3", ValueType = DataFormat.U4, Value = "45", Min = "1", Max = "120" });
             SecsGemDataUtil.InitAlarm(ModuleName, new AlarmVariable { Id = 1000, LogicalName = "OverHeat", Description = "Temperature too high", Enabled = true });
             SecsGemDataUtil.InitCollectionEvent(ModuleName, new CollectionEvent { Id = 200, LogicalName = "ProcessStarted", Enabled = true });

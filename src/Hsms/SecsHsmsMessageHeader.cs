@@ -29,7 +29,7 @@ namespace SecsGem.Core.Hsms
             // bytes.
             if (this.SType == SType.DataMessage)
             {
-                // Session id must be network order (low byte first)
+                // Session id must be network order (high byte first)
                 var sessionIdB = BinaryConvert.GetBytesLittleEndian(this.DeviceId);
                 System.Array.Copy(sessionIdB, 0, buffer, 0, sessionIdB.Length);
             }
@@ -51,7 +51,7 @@ namespace SecsGem.Core.Hsms
             // PByte5 (SType)
             buffer[5] = (byte)this.SType;
 
-            // Transaction id must be network order (low byte first)
+            // Transaction id must be network order (high byte first)
             var transIdB = BinaryConvert.GetBytesLittleEndian(this.TransactionId);
             // The transaction id fills bytes 6 to 9. This assumes the converted bytes are 4 long;
             // a longer array would overrun the buffer.

@@ -7,7 +7,7 @@ namespace SecsGem.Core.ItemModel
     public class ByteItem : Item
     {
         public ByteItem(params byte[] datas)
-            : base(DataFormat.I1)
+            : base(DataFormat.U1)
         {
             // Copied so later changes to the caller's array do not alter the item.
             memory = new byte[datas.Length];

@@ -12,7 +12,7 @@ namespace SecsGem.Core.ItemModel
         /// <summary>
         /// Each value takes 4 bytes at offset i * Size, little-endian; two values give 8 bytes.
         /// </summary>
-        public IntItem(params int[] value) : base(DataFormat.U4)
+        public IntItem(params int[] value) : base(DataFormat.I4)
         {
             memory = new byte[value.Length * Size];
             for (var i = 0; i < value.Length; i++)
@@ -25,7 +25,7 @@ namespace SecsGem.Core.ItemModel
             _intValues = value;
         }
 
-        public IntItem(byte[] bytes) : base(DataFormat.U4)
+        public IntItem(byte[] bytes) : base(DataFormat.I4)
         {
             // A buffer that is not a whole number of 4-byte values is rejected before copying.
             if ((bytes.Length % Size) != 0)

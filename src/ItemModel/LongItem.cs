@@ -12,7 +12,7 @@ namespace SecsGem.Core.ItemModel
         /// <summary>
         /// Each value takes 8 bytes at offset i * Size, little-endian; two values give 16 bytes.
         /// </summary>
-        public LongItem(params long[] value) : base(DataFormat.U8)
+        public LongItem(params long[] value) : base(DataFormat.I8)
         {
             memory = new byte[value.Length * Size];
             for (var i = 0; i < value.Length; i++)
@@ -25,7 +25,7 @@ namespace SecsGem.Core.ItemModel
             _lValues = value;
         }
 
-        public LongItem(byte[] bytes) : base(DataFormat.U8)
+        public LongItem(byte[] bytes) : base(DataFormat.I8)
         {
             // A buffer that is not a whole number of 8-byte values is rejected before copying.
             if ((bytes.Length % Size) != 0)

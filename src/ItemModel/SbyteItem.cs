@@ -9,7 +9,7 @@ namespace SecsGem.Core.ItemModel
         private SByte[] data;
 
         public SbyteItem(params SByte[] value)
-            : base(DataFormat.U1)
+            : base(DataFormat.I1)
         {
             // Each value is stored as its two's-complement byte; for example -1 becomes 255.
             memory = new byte[value.Length];
@@ -22,7 +22,7 @@ namespace SecsGem.Core.ItemModel
         }
 
         public SbyteItem(byte[] bytes)
-            : base(DataFormat.U1)
+            : base(DataFormat.I1)
         {
             memory = new byte[bytes.Length];
             Array.Copy(bytes, 0, memory, 0, bytes.Length);

@@ -13,7 +13,7 @@ namespace SecsGem.Core.ItemModel
         /// Each value takes 2 bytes at offset i * Size, little-endian; three values give 6 bytes.
         /// </summary>
         public ShortItem(params short[] value)
-            : base(DataFormat.U2)
+            : base(DataFormat.I2)
         {
             memory = new byte[value.Length * Size];
             for (var i = 0; i < value.Length; i++)
@@ -27,7 +27,7 @@ namespace SecsGem.Core.ItemModel
         }
 
         public ShortItem(byte[] bytes)
-            : base(DataFormat.U2)
+            : base(DataFormat.I2)
         {
             // An odd byte count cannot hold whole 2-byte values and is rejected.
             if ((bytes.Length % Size) != 0)

@@ -28,22 +28,22 @@ namespace SecsGem.Core.Utility
                     return new BooleanItem(bool.Parse(value.ToString()));
 
                 case DataFormat.I8:
-                    return new ULongItem(ulong.Parse(value.ToString()));
-
-                case DataFormat.I4:
-                    return new UIntItem(uint.Parse(value.ToString()));
-
-                case DataFormat.I2:
-                    return new UShortItem(ushort.Parse(value.ToString()));
-
-                case DataFormat.U8:
                     return new LongItem(long.Parse(value.ToString()));
 
-                case DataFormat.U4:
+                case DataFormat.I4:
                     return new IntItem(int.Parse(value.ToString()));
 
-                case DataFormat.U2:
+                case DataFormat.I2:
                     return new ShortItem(short.Parse(value.ToString()));
+
+                case DataFormat.U8:
+                    return new ULongItem(ulong.Parse(value.ToString()));
+
+                case DataFormat.U4:
+                    return new UIntItem(uint.Parse(value.ToString()));
+
+                case DataFormat.U2:
+                    return new UShortItem(ushort.Parse(value.ToString()));
 
                 case DataFormat.F4:
                     return new FloatItem(float.Parse(value.ToString()));
@@ -93,22 +93,22 @@ namespace SecsGem.Core.Utility
                     return new BooleanItem();
 
                 case DataFormat.I8:
-                    return new ULongItem();
-
-                case DataFormat.I4:
-                    return new UIntItem();
-
-                case DataFormat.I2:
-                    return new UShortItem();
-
-                case DataFormat.U8:
                     return new LongItem();
 
-                case DataFormat.U4:
+                case DataFormat.I4:
                     return new IntItem();
 
-                case DataFormat.U2:
+                case DataFormat.I2:
                     return new ShortItem();
+
+                case DataFormat.U8:
+                    return new ULongItem();
+
+                case DataFormat.U4:
+                    return new UIntItem();
+
+                case DataFormat.U2:
+                    return new UShortItem();
 
                 case DataFormat.F4:
                     return new FloatItem();
@@ -143,22 +143,22 @@ namespace SecsGem.Core.Utility
                         return new BooleanItem(bool.Parse(value.ToString()));
 
                     case DataFormat.I8:
-                        return new ULongItem(ulong.Parse(value.ToString()));
-
-                    case DataFormat.I4:
-                        return new UIntItem(uint.Parse(value.ToString()));
-
-                    case DataFormat.I2:
-                        return new UShortItem(ushort.Parse(value.ToString()));
-
-                    case DataFormat.U8:
                         return new LongItem(long.Parse(value.ToString()));
 
-                    case DataFormat.U4:
+                    case DataFormat.I4:
                         return new IntItem(int.Parse(value.ToString()));
 
-                    case DataFormat.U2:
+                    case DataFormat.I2:
                         return new ShortItem(short.Parse(value.ToString()));
+
+                    case DataFormat.U8:
+                        return new ULongItem(ulong.Parse(value.ToString()));
+
+                    case DataFormat.U4:
+                        return new UIntItem(uint.Parse(value.ToString()));
+
+                    case DataFormat.U2:
+                        return new UShortItem(ushort.Parse(value.ToString()));
 
                     case DataFormat.F4:
                         return new FloatItem(float.Parse(value.ToString()));
