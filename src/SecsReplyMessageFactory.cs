@@ -102,12 +102,7 @@ namespace SecsGem.Core
         public static SecsMessage CreateUnrecognizeDeviceId(SecsMessageHeader sender)
         {
 
-            // Overwriting stream and function before the reply header is built makes the reply
-            // S9F1 instead of a reply to the request; the caller's header is changed as well.
-            sender.Stream = 9;
-            sender.Function = 1;
-
-            return CreateErrorMessagetReply_Local(sender);
+            return CreateErrorMessagetReply_Local(sender, 1);
         }
         /// <summary>
         /// 无效流
@@ -117,10 +112,7 @@ namespace SecsGem.Core
         public static SecsMessage CreateUnrecognizeStream(SecsMessageHeader sender)
         {
 
-            sender.Stream = 9;
-            sender.Function = 3;
-
-            return CreateErrorMessagetReply_Local(sender);
+            return CreateErrorMessagetReply_Local(sender, 3);
         }
         /// <summary>
         /// 无效功能码
@@ -130,10 +122,7 @@ namespace SecsGem.Core
         public static SecsMessage CreateUnrecognizeFunction(SecsMessageHeader sender)
         {
 
-            sender.Stream = 9;
-            sender.Function = 5;
-
-            return CreateErrorMessagetReply_Local(sender);
+            return CreateErrorMessagetReply_Local(sender, 5);
         }
         /// <summary>
         /// 无效数据
@@ -143,35 +132,28 @@ namespace SecsGem.Core
         public static SecsMessage CreateIllegalData(SecsMessageHeader sender)
         {
 
-            sender.Stream = 9;
-            sender.Function = 7;
-
-            return CreateErrorMessagetReply_Local(sender);
+            return CreateErrorMessagetReply_Local(sender, 7);
 
         }
 
         public static SecsMessage CreateDataTooLong(SecsMessageHeader sender)
         {
 
-            sender.Stream = 9;
-            sender.Function = 9;
-
-            return CreateErrorMessagetReply_Local(sender);
+            return CreateErrorMessagetReply_Local(sender, 9);
         }
 
         /// <summary>
-        /// The body of an S9 error is the reply header encoded to bytes, sent back as one binary
-        /// item so the host can see which message was rejected.
+        /// The body of an S9 error is the rejected message's header encoded to bytes, sent back as
+        /// one binary item so the host can see which message was rejected.
         /// </summary>
-        private static SecsMessage CreateErrorMessagetReply_Local(SecsMessageHeader sender)
+        private static SecsMessage CreateErrorMessagetReply_Local(SecsMessageHeader sender, byte function)
         {
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(sender);
-            // An S9 error goes out with the function set above, not the reply function after it.
-            replyHeader.Function = sender.Function;
+            // An S9 error goes out on stream 9 with the given function, not the reply function.
+            replyHeader.Stream = 9;
+            replyHeader.Function = function;
             byte[] buffer = null;
-            // Encoding has to happen after the header is rebuilt, so the bytes hold the S9 stream
-            // and function.
-            replyHeader.EncodeTo(ref buffer);
+            sender.EncodeTo(ref buffer);
             Item item = new BinaryItem(buffer);
 
             return new SecsMessage(replyHeader, item, false);
@@ -459,9 +441,9 @@ namespace SecsGem.Core
 
             Item item = new ListItem();
             int count = projobIds.Count;
-            // With exactly one id it is sent as a bare string; with zero or several ids they go in
-            // a nested list, so an empty list gives an empty inner list.
-            if (count == 1)
+            // The S16F5 and S16F11 replies carry their one id as a bare string; the multi-job
+            // replies put the ids in a nested list, so an empty list gives an empty inner list.
+            if (sender.Function == 5 || sender.Function == 11)
             {
                 StringItem stringItem1 = new StringItem(DataFormat.Ascii, projobIds[0]);
                 item.AddItem(stringItem1);

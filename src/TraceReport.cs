@@ -76,6 +76,15 @@ namespace SecsGem.Core
             }
         }
 
+        /// <summary>
+        /// Stops the sampling timer; a trace that is removed, or replaced under its id, sends no
+        /// more samples.
+        /// </summary>
+        public void Stop()
+        {
+            _timer.Dispose();
+        }
+
         private void BuilderStatusVariables()
         {
             for (int i = 0; i < _svids.Count; i++)

@@ -121,6 +121,7 @@ namespace SecsGem.Core.Tests
             Assert.Equal("S16F6 <L <A \"PJ\"> <L <Boolean True> <L > > >.", Sml(SecsReplyMessageFactory.CreateS16F5ReplyMessage(h(16, 5), "PJ", true, null)));
             Assert.Equal("S16F12 <L <A \"PJ\"> <L <Boolean False> <L <L <I4 10> <A \"no\"> > > > >.", Sml(SecsReplyMessageFactory.CreateS16F11ReplyMessage(h(16, 11), "PJ", false, "no")));
             Assert.Equal("S16F16 <L <L <A \"A\"> <A \"B\"> > <L <Boolean True> <L > > >.", Sml(SecsReplyMessageFactory.CreateS16F15ReplyMessage(h(16, 15), new List<string> { "A", "B" }, true, null)));
+            Assert.Equal("S16F16 <L <L <A \"A\"> > <L <Boolean True> <L > > >.", Sml(SecsReplyMessageFactory.CreateS16F15ReplyMessage(h(16, 15), new List<string> { "A" }, true, null)));
             Assert.Equal("S16F18 <L <L > <L <Boolean True> <L > > >.", Sml(SecsReplyMessageFactory.CreateS16F17ReplyMessage(h(16, 17), true, new List<string>(), null)));
             Assert.Equal("S16F28 <L <L <Boolean True> <L > > >.", Sml(SecsReplyMessageFactory.CreateS16F27ReplyMessage(h(16, 27), true, null)));
             Assert.False(ExternalMessageUtil.IsTriggerEventHandle(1, 3));

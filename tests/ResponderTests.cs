@@ -61,6 +61,10 @@ namespace SecsGem.Core.Tests
         {
             Assert.Equal("S1F2 <L <A \"Tool\"> <A \"2.1\"> >.", Answer(1, 1, null));
             Assert.Equal(new[] { M + "ControlStateChangedOperation AttemptOnline" }, raised);
+
+            SecsGemDataUtil.SetControlState(M, ControlState.OnlineRemote);
+            Answer(1, 1, null);
+            Assert.Single(raised);
         }
 
         [Fact]
@@ -157,11 +161,13 @@ namespace SecsGem.Core.Tests
         }
 
         [Fact]
-        public void S2F23_TraceInitialize_AddsTheTrace()
+        public void S2F23_TraceInitialize_AddsAndReplacesTheTrace()
         {
             Assert.Equal("S2F24 <B 0>.", Answer(2, 23, L(U(31), A("000100"), U(1), U(1), L(U(2)))));
             Assert.True(SecsGemDataUtil.IsTraceReportContained(M, 31));
-            Assert.Equal("S2F24 <B 2>.", Answer(2, 23, L(U(31), A("000100"), U(1), U(1), L(U(2)))));
+            SecsGemDataUtil.GetSystemInfo(M).TraceMaxCount = 1;
+            Assert.Equal("S2F24 <B 0>.", Answer(2, 23, L(U(31), A("000100"), U(1), U(1), L(U(2)))));
+            Assert.Equal(1, SecsGemDataUtil.GetTraceReportCount(M));
         }
 
         [Theory]
@@ -194,8 +200,9 @@ namespace SecsGem.Core.Tests
         [Fact]
         public void S2F29_ConstantsNamelist_AnswersLimitsAndDefault()
         {
+            SecsGemDataUtil.GetEquipmentConstantById(M, 100).Units = "s";
             Assert.Equal(
-                "S2F30 <L <L <I4 100> <A \"T3\"> <U4 1> <U4 120> <U4 45> <A > > <L <I4 7> <A > <A > <A > <A > <A > > >.",
+                "S2F30 <L <L <I4 100> <A \"T3\"> <U4 1> <U4 120> <U4 45> <A \"s\"> > <L <I4 7> <A > <A > <A > <A > <A > > >.",
                 Answer(2, 29, L(U(100), U(7))));
         }
 
@@ -264,7 +271,7 @@ namespace SecsGem.Core.Tests
         [Theory]
         [InlineData(1, 3, "S2F44 <L <B 1> <L <U4 1> <B 1> <L > > >.")]
         [InlineData(6, 12, "S2F44 <L <B 1> <L <U4 6> <B 4> <L <U4 12> > > >.")]
-        [InlineData(6, 200, "S2F44 <L <B 1> <L <U4 6> <B 2> <L <U4 200> > > >.")]
+        [InlineData(6, 200, "S2F44 <L <B 1> <L <U4 6> <B 3> <L <U4 200> > > >.")]
         public void S2F43_ResetSpooling_RefusesStreamOneAndReplies(int stream, int function, string reply)
         {
             Assert.Equal(reply, Answer(2, 43, L(L(U(stream), L(U(function))))));

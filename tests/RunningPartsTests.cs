@@ -25,10 +25,13 @@ namespace SecsGem.Core.Tests
             Singleton<InnerOperationManager>.Instance.Initialize();
             InnerOperation.Subscribe(module + SecsGemConstData.SendMessageOperation, (name, args) => { sent.Add((SecsMessage)args[0]); return true; });
 
-            Assert.Equal("S2F24 <B 0>.", Sml(Ask(module, 2, 23, L(new IntItem(3), A("000000"), new IntItem(2), new IntItem(2), L(new IntItem(1), new IntItem(2))))));
+            // 99 hundredths: two samples take 1.98 s.
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.Equal("S2F24 <B 0>.", Sml(Ask(module, 2, 23, L(new IntItem(3), A("00000099"), new IntItem(2), new IntItem(2), L(new IntItem(1), new IntItem(2))))));
 
             SecsMessage trace;
             Assert.True(sent.TryTake(out trace, 5000));
+            Assert.True(watch.ElapsedMilliseconds >= 1900);
             Assert.Matches("^S6F1 W <L <I4 3> <I4 2> <A \"\\d{16}\"> <L <A \"IDLE\"> <U4 25> <A \"IDLE\"> <U4 25> > >.$", Sml(Wire(trace)));
             Assert.True(Link.Within(() => !SecsGemDataUtil.IsTraceReportContained(module, 3)));
             Assert.False(sent.TryTake(out trace, 700));

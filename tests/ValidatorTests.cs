@@ -30,7 +30,7 @@ namespace SecsGem.Core.Tests
         /// </summary>
         public static IEnumerable<object[]> Bodies()
         {
-            Item job = L(A("PJ"), U(13), L(A("W1")), L(U(1), A("R"), L()), new BooleanItem(true), L());
+            Item job = L(A("PJ"), U(13), L(L(A("C1"), L(U(1)))), L(U(1), A("R"), L()), new BooleanItem(true), L());
             yield return new object[] { 1, 1, null, L() };
             yield return new object[] { 1, 2, L(A("Tool"), A("2.1")), L(A("Tool")) };
             yield return new object[] { 1, 3, L(U(1)), L(A("1")) };
@@ -39,6 +39,7 @@ namespace SecsGem.Core.Tests
             yield return new object[] { 1, 13, L(), L(A("Tool")) };
             yield return new object[] { 2, 15, L(L(U(100), U(1))), L() };
             yield return new object[] { 2, 23, L(U(1), A("000010"), U(5), U(1), L(U(1))), L(U(1), U(10), U(5), U(1), L(U(1))) };
+            yield return new object[] { 2, 23, L(U(1), A("000010"), U(5), U(1), L(U(1))), L(U(1), A("000010")) };
             yield return new object[] { 2, 24, A("ok"), A(string.Empty) };
             yield return new object[] { 2, 29, L(U(100)), L(A("T3")) };
             yield return new object[] { 2, 31, A("2026121408000000"), L(A("2026121408000000")) };
@@ -67,11 +68,12 @@ namespace SecsGem.Core.Tests
             yield return new object[] { 10, 5, L(new BinaryItem(0), L(A("msg"))), L(new BinaryItem(0), L()) };
             yield return new object[] { 14, 9, L(A("E"), A("C"), L(L(A("k"), A("v")))), L(A("E"), A("C"), L(L(L(), A("v")))) };
             yield return new object[] { 16, 5, L(U(1), A("PJ"), A("START"), L(L(A("p"), A("v")))), L(U(1), A("PJ"), A("START"), L(A("p"))) };
-            yield return new object[] { 16, 11, L(U(1), A("PJ"), U(13), L(A("W1")), L(U(1), A("R"), L()), new BooleanItem(true), L()), L(U(1), A("PJ"), U(14), L(A("W1")), L(U(1), A("R"), L()), new BooleanItem(true), L()) };
+            yield return new object[] { 16, 11, L(U(1), A("PJ"), U(13), L(L(A("C1"), L(U(1)))), L(U(1), A("R"), L()), new BooleanItem(true), L()), L(U(1), A("PJ"), U(14), L(L(A("C1"), L(U(1)))), L(U(1), A("R"), L()), new BooleanItem(true), L()) };
             yield return new object[] { 16, 15, L(U(1), L(job)), L(U(1), L()) };
             yield return new object[] { 16, 17, L(A("PJ")), L() };
             yield return new object[] { 16, 23, L(A("PJ")), L() };
             yield return new object[] { 16, 27, L(A("CJ"), U(1), L(A("x"))), L(A("CJ"), U(1), L(U(1))) };
+            yield return new object[] { 16, 27, L(A("CJ"), U(1), L(A("x"))), L(A("CJ"), U(1), L()) };
         }
 
         [Theory]
@@ -116,6 +118,8 @@ namespace SecsGem.Core.Tests
         public void CreateErrorMessageReply_AnswersEachResult(ValidateType result, int stream, int function)
         {
             SecsMessage request = Request(2, 41, L(), 0);
+            byte[] rejected = null;
+            request.Header.EncodeTo(ref rejected);
 
             SecsMessage reply = Wire(SecsReplyMessageFactory.CreateErrorMessageReply(result, request.Header));
 
@@ -125,9 +129,7 @@ namespace SecsGem.Core.Tests
             Assert.Equal(request.Header.TransactionId, reply.Header.TransactionId);
             if (stream == 9)
             {
-                byte[] header = null;
-                reply.Header.EncodeTo(ref header);
-                Assert.Equal(header, ((BinaryItem)reply.Data).GetMemory());
+                Assert.Equal(rejected, ((BinaryItem)reply.Data).GetMemory());
             }
             else
             {
@@ -140,7 +142,7 @@ namespace SecsGem.Core.Tests
         {
             SecsMessage reply = SecsReplyMessageFactory.CreateDataTooLong(new SecsHsmsMessageHeader { Stream = 7, Function = 3, TransactionId = 4 });
 
-            Assert.Equal("S9F9 <B 0,0,9,9,0,0,0,0,0,4>.", Sml(reply));
+            Assert.Equal("S9F9 <B 0,0,7,3,0,0,0,0,0,4>.", Sml(reply));
         }
     }
 }

@@ -25,8 +25,12 @@ namespace SecsGem.Core.Responser
                 replyItem.AddItem(item2);
             }
   
-            //deal with control state model
-            InnerOperation.DoOperation(moduleName + SecsGemConstData.ControlStateChangedOperation, new object[] { ControlState.AttemptOnline });
+            //deal with control state model; an established on-line or off-line state is kept
+            ControlState controlState = SecsGemDataUtil.GetControlState(moduleName);
+            if (controlState == ControlState.Unknown || controlState == ControlState.AttemptOnline)
+            {
+                InnerOperation.DoOperation(moduleName + SecsGemConstData.ControlStateChangedOperation, new object[] { ControlState.AttemptOnline });
+            }
             return new SecsMessage(replyHeader, replyItem,false);
         }
   

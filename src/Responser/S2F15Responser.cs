@@ -135,9 +135,9 @@ namespace SecsGem.Core.Responser
             {
                 return true;
             }
-            // Both formats must count as integer here, so the F8 branch below can only succeed if
-            // the float formats are classed as integer.
-            if (ItemUtil.IsInteger(abstractDataFormat) && ItemUtil.IsInteger(dataFormat))
+            // Both formats must count as integer here, or the constant is F8 for the F8 branch
+            // below.
+            if ((ItemUtil.IsInteger(abstractDataFormat) && ItemUtil.IsInteger(dataFormat)) || abstractDataFormat == DataFormat.F8)
             {
                 if (abstractDataFormat == DataFormat.U8)
                 {

@@ -88,25 +88,18 @@ namespace SecsGem.Core.Responser
             {
                 tiackResult = SecsTIACCK.TooManySvids;
             }
-            else if (SecsGemDataUtil.GetTraceReportCount(moduleName) >= settings.TraceMaxCount)
+            else if (!SecsGemDataUtil.IsTraceReportContained(moduleName, traceReportId) && SecsGemDataUtil.GetTraceReportCount(moduleName) >= settings.TraceMaxCount)
             {
                 tiackResult = SecsTIACCK.NoMoreTracesAllowed;
             }
             if (tiackResult == SecsTIACCK.EveryThingCorrect)
             {
-                // A trace id already in use is refused with the same code as the trace-count
-                // limit.
-                if (!SecsGemDataUtil.IsTraceReportContained(moduleName, traceReportId))
-                {
-                    var traceReSultId = new TraceReport(moduleName, secsMessage.Header.DeviceId, traceReportId,
-                        totalSample, dsperInt,
-                        reportGroupSize, svids);
-                    SecsGemDataUtil.AddTraceReport(moduleName, traceReSultId);
-                }
-                else
-                {
-                    tiackResult = SecsTIACCK.NoMoreTracesAllowed;
-                }
+                // A trace id already in use is replaced: the old trace is removed, which stops it.
+                SecsGemDataUtil.RemoveTraceReport(moduleName, traceReportId);
+                var traceReSultId = new TraceReport(moduleName, secsMessage.Header.DeviceId, traceReportId,
+                    totalSample, dsperInt,
+                    reportGroupSize, svids);
+                SecsGemDataUtil.AddTraceReport(moduleName, traceReSultId);
             }
             return createS2F24Message(secsMessage.Header, tiackResult);
         }
@@ -155,9 +148,9 @@ namespace SecsGem.Core.Responser
                 var msStr = dsPer.Substring(6, 2);
                 int.TryParse(msStr, out ms);
             }
-            // For example, "00013050" gives (0*60+1)*60+30 = 90 s, then 90*1000+50 = 90050 ms; the
-            // last two digits are added as raw milliseconds.
-            var sum = ((hour * 60 + minute) * 60 + second) * 1000 + ms;
+            // For example, "00013050" gives (0*60+1)*60+30 = 90 s, then 90*1000+50*10 = 90500 ms; the
+            // last two digits are hundredths of a second.
+            var sum = ((hour * 60 + minute) * 60 + second) * 1000 + ms * 10;
             // Periods below 500 ms, including zero, are raised to 500 ms.
             if (sum < 500)
             {

@@ -88,11 +88,11 @@ namespace SecsGem.Core.Responser
                     }
                     else
                     {
-                        var ownerItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.Units);
+                        var ownerItem = ItemUtil.GetItem(DataFormat.Ascii, equConstant.Units);
                         if (ownerItem != null)
                             conItem.AddItem(ownerItem);
                         else
-                            conItem.AddItem(ItemUtil.GetEmptyItem(equConstant.ValueType));
+                            conItem.AddItem(ItemUtil.GetEmptyItem(DataFormat.Ascii));
                     }
                     item.AddItem(conItem);
                 }

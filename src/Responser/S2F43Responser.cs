@@ -88,7 +88,7 @@ namespace SecsGem.Core.Responser
             if (!StreamFunctionUtil.CheckStream(stream))
             {
                 res.AddItem(streamItem);
-                res.AddItem(new ByteItem(new byte[] { 0x01 }));
+                res.AddItem(new ByteItem(new byte[] { 0x02 }));
                 res.AddList();
                 return res;
             }
@@ -100,7 +100,7 @@ namespace SecsGem.Core.Responser
                 if (!StreamFunctionUtil.CheckFunction(func))
                 {
                     res.AddItem(streamItem);
-                    res.AddItem(new ByteItem(new byte[] { 0x02 }));
+                    res.AddItem(new ByteItem(new byte[] { 0x03 }));
                     res.AddList();
                     res[0].AddItem(funcValue);
                     return res;

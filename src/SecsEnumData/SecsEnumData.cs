@@ -100,18 +100,14 @@ namespace SecsGem.Core.SecsEnumData
         Other = 2
     }
 
-    /// <summary>
-    /// NotAllowed and StreamUnknown both equal 1. Enum.GetName and ToString can return either name
-    /// for 1, and the Description lookup is ambiguous. There is no 3 between 2 and 4.
-    /// </summary>
     public enum SecsSTRACK
     {
         [Description("Spooling not allowed for stream")]
         NotAllowed = 1,
         [Description("Stream unknown")]
-        StreamUnknown = 1,
+        StreamUnknown = 2,
         [Description("Unkown function specified for this stream")]
-        FunctionUnkownForStream = 2,
+        FunctionUnkownForStream = 3,
         [Description("Secondary function specified for this stream")]
         SecondaryFunction = 4
     }

@@ -864,8 +864,11 @@ namespace SecsGem.Core.Utility
                 return;
             }
             TraceReport report;
-            // Removing an id that is not present has no effect.
-            data.DicTraceReport.TryRemove(traceId, out report);
+            // Removing an id that is not present has no effect; a removed trace stops sampling.
+            if (data.DicTraceReport.TryRemove(traceId, out report))
+            {
+                report.Stop();
+            }
         }
         #endregion
     }

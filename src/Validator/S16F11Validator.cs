@@ -45,11 +45,11 @@ namespace SecsGem.Core.Validator
             {
                 return ValidateType.IllegalData;
             }
-            // Type code 13 selects wafer IDs and any other value selects carrier. A failed parse
-            // leaves 0, which also counts as carrier.
+            // Type code 14 selects wafer IDs and any other value, such as 13, selects carrier. A
+            // failed parse leaves 0, which also counts as carrier.
             long result = -1;
             long.TryParse(X3.GetValue(), out result);
-            MtlType mtlType = result == 13L ? MtlType.WAFER : MtlType.CARRIER;
+            MtlType mtlType = result == 14L ? MtlType.WAFER : MtlType.CARRIER;
             Item Y1 = I.DataItems[3];
             // The ID list is checked against the mode chosen from the type code; see
             // CheckMtlIdList.

@@ -79,12 +79,12 @@ namespace SecsGem.Core.Validator
             {
                 return ValidateType.IllegalData;
             }
-            // The type code picks how the ID list is read: 13 means wafer IDs, any other value
-            // means carrier IDs.
+            // The type code picks how the ID list is read: 14 means wafer IDs, any other value,
+            // such as 13, means carrier IDs.
             long result = -1;
             // If parsing fails, result becomes 0, which also counts as carrier.
             long.TryParse(X1.GetValue(), out result);
-            MtlType mtlType = result == 13L ? MtlType.WAFER : MtlType.CARRIER;
+            MtlType mtlType = result == 14L ? MtlType.WAFER : MtlType.CARRIER;
             Item Y1 = root.DataItems[2];
             ValidateType validateType = this.CheckMtlIdList(Y1, mtlType);
             if (validateType != ValidateType.OK)

@@ -39,12 +39,11 @@ namespace SecsGem.Core.Validator
                 return ValidateType.IllegalData;
             }
             Item X3 = I.DataItems[2];
-            if (!X3.IsArray)
+            if (!X3.IsArray || X3.Count() == 0)
             {
                 return ValidateType.IllegalData;
             }
-            // The first child is read without a count check, so an empty list here is not turned
-            // into IllegalData. Later children are not checked.
+            // An empty list is IllegalData; only the first child is checked.
             Item Y = X3.DataItems[0];
             if (!ItemUtil.IsString(Y))
             {

@@ -39,8 +39,8 @@ namespace SecsGem.Core.Validator
 
             var dataItems = (ListItem)data;
 
-            // 列表不能为空
-            if (data.Count() == 0)
+            // 列表必须为5项
+            if (data.Count() != 5)
             {
                 return ValidateType.IllegalData;
             }
