@@ -8,26 +8,38 @@ namespace SecsGem.Core
 
         private static int _dataId;
 
+        /// <summary>
+        /// The wrap check, the increment and the read are one step, so two threads never get the
+        /// same id.
+        /// </summary>
+        private static readonly object _lock = new object();
+
         public static int GenerateTransactionId()
         {
-            if (_transactionId >= 99999)
+            lock (_lock)
             {
-                _transactionId = 0;
-            }
+                if (_transactionId >= 99999)
+                {
+                    _transactionId = 0;
+                }
 
-            Interlocked.Increment(ref _transactionId);
-            return _transactionId;
+                Interlocked.Increment(ref _transactionId);
+                return _transactionId;
+            }
         }
 
         public static int GenerateDataId()
         {
-            if (_dataId >= 99999)
+            lock (_lock)
             {
-                _dataId = 0;
-            }
+                if (_dataId >= 99999)
+                {
+                    _dataId = 0;
+                }
 
-            Interlocked.Increment(ref _dataId);
-            return _dataId;
+                Interlocked.Increment(ref _dataId);
+                return _dataId;
+            }
         }
     }
 }

@@ -48,8 +48,8 @@ namespace SecsGem.Core
         private ConcurrentDictionary<int, SecsMessage> _replyQueue = new ConcurrentDictionary<int, SecsMessage>();
 
         /// <summary>
-        /// The message whose reply is being awaited. WaitForReply polls it, and a null value ends
-        /// the wait early.
+        /// The message whose reply the send loop awaits. The establish-communication wait keeps its
+        /// own message, so the two waits do not share this field.
         /// </summary>
         private SecsMessage _waitingReplyMessage = null;
 
@@ -142,19 +142,14 @@ namespace SecsGem.Core
                    }
                    else
                    {
-                       // Set before waiting so WaitForReply has a transaction id to look for.
-                       _waitingReplyMessage = data;
-                       if (WaitForReply())
+                       if (WaitForReply(data))
                        {
-                           _waitingReplyMessage = null;
-
                            CommunicatingProc();
                        }
                        else
                        {
                            SecsGem.Core.Utility.LogUtil.Error(string.Format("TransactionId:{0} 消息等待恢复超时！", data.Header.TransactionId));
 
-                           _waitingReplyMessage = null;
                            DisConnectedProc();
                        }
                    }
@@ -223,11 +218,11 @@ namespace SecsGem.Core
                         continue;
                     }
 
-                    // A message without a header cannot be encoded, so it is taken off. The next
-                    // check still reads this entity's header.
+                    // A message without a header cannot be encoded, so it is taken off.
                     if (msgData.GetSecsMessage().Header == null)
                     {
                         _queue.TryDequeue(out msgData);
+                        continue;
                     }
 
                     //如果当前的通讯状态不是 ClientChannelState.Communicating 并且第一个数据不是数据消息，那么就把这个数据移除
@@ -262,7 +257,7 @@ namespace SecsGem.Core
                         _waitingReplyMessage = msgData.GetSecsMessage();
 
                         //等待回复
-                        if (this.WaitForReply())
+                        if (this.WaitForReply(_waitingReplyMessage))
                         {
                             //如果等到了回复那么就可以把这个冲队列中取走
                             _queue.TryDequeue(out msgData);
@@ -404,25 +399,26 @@ namespace SecsGem.Core
         /// 等待回复，在T3时间内没有收到对端的回复那么就返回失败
         /// </summary>
         /// <returns></returns>
-        private bool WaitForReply() 
+        private bool WaitForReply(SecsMessage waitingReplyMessage) 
         {
-            // The polling task keeps running after a timeout until _waitingReplyMessage is set to
-            // null. Callers therefore clear it after each wait.
+            // The polling task stops once the wait is over, so after a timeout it takes no later
+            // reply.
+            bool waiting = true;
             Task task = Task.Run(() => 
             {
                 while (true)
                 {
-                    //等待回复的消息丢失
-                    if (_waitingReplyMessage == null)
+                    //等待结束
+                    if (!Volatile.Read(ref waiting))
                     {
                         return;
                     }
 
                     //已收到回复消息
-                    if (this._replyQueue.ContainsKey(_waitingReplyMessage.Header.TransactionId))
+                    if (this._replyQueue.ContainsKey(waitingReplyMessage.Header.TransactionId))
                     {
                         SecsMessage msg = null;
-                        this._replyQueue.TryRemove(_waitingReplyMessage.Header.TransactionId, out msg);
+                        this._replyQueue.TryRemove(waitingReplyMessage.Header.TransactionId, out msg);
                         return;
                     }
                     //配置文件中设置的时间Timeout后通讯仍然没有建立那么就返回失败了。
@@ -430,9 +426,10 @@ namespace SecsGem.Core
                 }
             });
 
-            // Timeout is T3 in milliseconds, as Task.Wait(int) takes. True means the reply arrived
-            // or the wait was cancelled.
-            return task.Wait(Timeout);//等待规定时间，然后判断等待的消息回复过来没有
+            // Timeout is T3 in milliseconds, as Task.Wait(int) takes. True means the reply arrived.
+            bool replied = task.Wait(Timeout);//等待规定时间，然后判断等待的消息回复过来没有
+            Volatile.Write(ref waiting, false);
+            return replied;
         }
 
         private void CommunicatingProc()

@@ -49,7 +49,7 @@ namespace SecsGem.Core
                 _recordCount++;
                 Console.WriteLine(DateTime.Now.ToString(SecsGemDataUtil.GetSystemTimeFormat(_moduleName))+"   "+string.Format("*************************************************Record Count [{0}]*************************************************", _recordCount));
                 BuilderStatusVariables();
-                if ((_statusVariableItems.Count % (_arrayCount * _svids.Count) == 0) || _recordCount == _totalRecordCount)
+                if (_statusVariableItems.Count != 0 && ((_statusVariableItems.Count % (_arrayCount * _svids.Count) == 0) || _recordCount == _totalRecordCount))
                 {
                     SecsMessage secsMessage = SecsSendMessageFactory.CreateS6F1TraceReportMessage(_deviceId, _moduleName, _traceId, _recordCount, _statusVariableItems);
                     if (secsMessage != null)
@@ -71,8 +71,12 @@ namespace SecsGem.Core
                     _timer.Change(_interval, -1);
                 }
             }
-            catch
+            catch (Exception exp)
             {
+                // A failed tick ends the trace, so it is not left registered with a stopped timer.
+                LogUtil.Error(string.Format("Trace {0} stopped", _traceId), exp);
+                Stop();
+                SecsGemDataUtil.RemoveTraceReport(_moduleName, _traceId);
             }
         }
 

@@ -46,6 +46,10 @@ namespace SecsGem.Core.Tests
             Assert.Equal("45", SecsGemDataUtil.GetEquipmentConstantByName(M, "T3").ItemValue.GetValue());
             Assert.Equal(new[] { 5 }, SecsGemDataUtil.GetCollectionEventByName(M, "Started").Reports);
             Assert.True(SecsGemDataUtil.IsContainLink(M, 200));
+            SecsGemDataUtil.InitCollectionEvent(M, new CollectionEvent { Id = 201, LogicalName = "Unlinked", Reports = null });
+            SecsGemDataUtil.RemoveAllCeidLinks(M);
+            Assert.False(SecsGemDataUtil.IsContainLink(M, 200));
+            SecsGemDataUtil.LinkReport(M, 5, 200);
             Assert.Single(SecsGemDataUtil.GetEquipmentVariables(M).Reports);
             Assert.Equal(1, SecsGemDataUtil.GetTraceReportCount(M));
 
@@ -144,6 +148,7 @@ namespace SecsGem.Core.Tests
             Assert.Equal(ReportVariableType.StatusVariable, loaded.Reports[0].Variables[0].VariableType);
             Assert.Equal(new[] { "S6F11" }, loaded.SpoolingStreamFunctions);
             Assert.Null(EquipmentVariableUtil.LoadEquipmentVariables(path));
+            Assert.ThrowsAny<IOException>(() => EquipmentVariableUtil.SaveEquipmentVariables(saved, Path.Combine(path, "x.xml")));
         }
 
         [Theory]
@@ -189,6 +194,7 @@ namespace SecsGem.Core.Tests
         {
             Assert.Equal("Denied. At least one constant out of range", EnumUtil.GetEnumDescription(SecsGem.Core.SecsEnumData.SecsEAC.DeniedOutOfRange));
             Assert.Equal("HostOffline", EnumUtil.GetEnumDescription(ControlState.HostOffline));
+            Assert.Equal("42", EnumUtil.GetEnumDescription((ControlState)42));
             Assert.Equal(new byte[] { 0x12, 0x34 }, BinaryConvert.GetBytesLittleEndian((short)0x1234));
             Assert.Equal(new byte[] { 0xFF }, BinaryConvert.GetBytesLittleEndian((sbyte)-1));
             Assert.Equal(0x01020304, BinaryConvert.GetIntLittleEndian(new byte[] { 0, 1, 2, 3, 4 }, 1));

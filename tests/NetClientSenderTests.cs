@@ -71,6 +71,53 @@ namespace SecsGem.Core.Tests
         }
 
         [Fact]
+        public void Queue_TimedOutWaitTakesNoLaterReply()
+        {
+            using (Link link = new Link(300))
+            using (AutoResetEvent disconnected = new AutoResetEvent(false))
+            using (AutoResetEvent communicating = new AutoResetEvent(false))
+            {
+                link.Establish();
+                link.Sender.OnDisConnection += (s, id) => disconnected.Set();
+                link.Sender.OnClientChannelCommunicating += (s, id) => communicating.Set();
+
+                // Each round leaves a timed-out wait behind; the next establish must still get its
+                // own reply.
+                for (int round = 0; round < 6; round++)
+                {
+                    link.Sender.AddIntoDataMessageQueue(SecsSendMessageFactory.CreateS1F13Message(0, "LINK"));
+                    link.Read();
+                    Assert.True(disconnected.WaitOne(5000));
+
+                    link.Sender.SendBuildCommunication(SecsSendMessageFactory.CreateS1F13Message(0, "LINK"));
+                    link.Answer(link.Read());
+                    Assert.True(communicating.WaitOne(5000));
+                }
+            }
+        }
+
+        [Fact]
+        public void SendBuildCommunication_DuringADataWaitKeepsBothWaits()
+        {
+            using (Link link = new Link(1000))
+            using (AutoResetEvent communicating = new AutoResetEvent(false))
+            {
+                link.Establish();
+                link.Sender.OnClientChannelCommunicating += (s, id) => communicating.Set();
+                SecsMessage data = Request(6, 11, A("a"));
+                link.Sender.AddIntoDataMessageQueue(data);
+                Assert.Equal(data.Header.TransactionId, link.Read().Header.TransactionId);
+
+                link.Sender.SendBuildCommunication(SecsSendMessageFactory.CreateS1F13Message(0, "LINK"));
+                link.Answer(link.Read());
+                Assert.True(communicating.WaitOne(5000));
+
+                // The unanswered data message times out and is sent again.
+                Assert.Equal(data.Header.TransactionId, link.Read().Header.TransactionId);
+            }
+        }
+
+        [Fact]
         public void FailedWrite_RaisesDisconnection()
         {
             using (Link link = new Link(2000))

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Aitex.Core.Util;
 using SecsGem.Core.Constant;
 using SecsGem.Core.EnumData;
@@ -206,10 +208,31 @@ namespace SecsGem.Core.Tests
                 Answer(2, 29, L(U(100), U(7))));
         }
 
+        [DllImport("libc")]
+        private static extern int dup(int fd);
+
+        [DllImport("libc")]
+        private static extern int dup2(int oldFd, int newFd);
+
         [Fact]
         public void S2F31_DateAndTimeSet_SetsAWellFormedTime()
         {
-            Assert.Equal("S2F32 <B 0>.", Answer(2, 31, A("2026121408000000")));
+            // The clock stand-in writes the UTC time it is given to standard error.
+            string path = Path.GetTempFileName();
+            using (FileStream file = new FileStream(path, FileMode.Create))
+            {
+                int saved = dup(2);
+                dup2((int)file.SafeFileHandle.DangerousGetHandle(), 2);
+                try
+                {
+                    Assert.Equal("S2F32 <B 0>.", Answer(2, 31, A("2026121408000000")));
+                }
+                finally
+                {
+                    dup2(saved, 2);
+                }
+            }
+            Assert.Contains(new DateTime(2026, 12, 14, 8, 0, 0).ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss") + ".000 UTC", File.ReadAllText(path));
             Assert.Equal("S2F32 <B 1>.", Answer(2, 31, A("20261214080000")));
             Assert.Equal("S2F32 <B 1>.", Answer(2, 31, A("2026131408000000")));
         }

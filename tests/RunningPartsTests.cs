@@ -35,6 +35,10 @@ namespace SecsGem.Core.Tests
             Assert.Matches("^S6F1 W <L <I4 3> <I4 2> <A \"\\d{16}\"> <L <A \"IDLE\"> <U4 25> <A \"IDLE\"> <U4 25> > >.$", Sml(Wire(trace)));
             Assert.True(Link.Within(() => !SecsGemDataUtil.IsTraceReportContained(module, 3)));
             Assert.False(sent.TryTake(out trace, 700));
+
+            // A group size of 0 fails at the first sample, which ends the trace.
+            Assert.Equal("S2F24 <B 0>.", Sml(Ask(module, 2, 23, L(new IntItem(4), A("000000"), new IntItem(2), new IntItem(0), L(new IntItem(1))))));
+            Assert.True(Link.Within(() => !SecsGemDataUtil.IsTraceReportContained(module, 4)));
         }
 
         [Fact]

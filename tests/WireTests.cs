@@ -233,6 +233,12 @@ namespace SecsGem.Core.Tests
 
             Assert.Equal(99999, id);
             Assert.Equal(1, IdGenerator.GenerateDataId());
+
+            int[] ids = new int[40000];
+            int[] transactionIds = new int[40000];
+            System.Threading.Tasks.Parallel.For(0, ids.Length, i => { ids[i] = IdGenerator.GenerateDataId(); transactionIds[i] = IdGenerator.GenerateTransactionId(); });
+            Assert.Equal(ids.Length, ids.Distinct().Count());
+            Assert.Equal(transactionIds.Length, transactionIds.Distinct().Count());
         }
     }
 }

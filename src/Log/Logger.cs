@@ -175,9 +175,8 @@ namespace SecsGem.Core.Log
                     break;
 
             }
-            // hh is a 12-hour clock with no AM or PM marker, and ms is minutes plus a literal "s",
-            // not milliseconds.
-            return string.Format("{0}{1}{2}", DateTime.Now.ToString("hh:mm:ss:ms"), temp, msg);
+            // A 24-hour clock with milliseconds.
+            return string.Format("{0}{1}{2}", DateTime.Now.ToString("HH:mm:ss:fff"), temp, msg);
         }
     }
 }

@@ -139,6 +139,8 @@ namespace SecsGem.Core.Spooling
         private int SpoolingStreamAndFunctions = 0;
 
         private bool IsSpoolTransmitting = false;
+
+        private readonly object transmitLock = new object();
         /// <summary>
         /// 关闭打包
         /// </summary>
@@ -211,17 +213,21 @@ namespace SecsGem.Core.Spooling
         /// <returns></returns>
         public SecsRSDA StartTransmit()
         {
-            // Only one transmit task may run; the flag is set inside the task, so two calls close
-            // together can both pass this check.
-            if (IsSpoolTransmitting)
+            // Only one transmit task may run; the check and the flag are one step under the lock.
+            lock (transmitLock)
             {
-                return (SecsRSDA.DeniedTryLater);
-            }
+                if (IsSpoolTransmitting)
+                {
+                    return (SecsRSDA.DeniedTryLater);
+                }
 
-            // An empty spool is refused before any task starts.
-            if (spoolingRing.CountActual == 0)
-            {
-                return SecsRSDA.DeniedDataNotExist;
+                // An empty spool is refused before any task starts.
+                if (spoolingRing.CountActual == 0)
+                {
+                    return SecsRSDA.DeniedDataNotExist;
+                }
+
+                IsSpoolTransmitting = true;
             }
 
             Task.Run(new Action(StartTransmitTask));

@@ -15,10 +15,10 @@ namespace SecsGem.Core.Utility
         public static string GetEnumDescription(Enum data)
         {
             // A combined flags value or a number with no named member has no field of that name,
-            // so fi is null.
+            // so fi is null and the plain text is returned.
             var fi = data.GetType().GetField(data.ToString());
 
-            var attribute = Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute));
+            var attribute = fi == null ? null : Attribute.GetCustomAttribute(fi, typeof(DescriptionAttribute));
 
             return attribute == null ? data.ToString() : ((DescriptionAttribute)attribute).Description;
         }

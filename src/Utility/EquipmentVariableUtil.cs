@@ -17,8 +17,8 @@ namespace SecsGem.Core.Utility
         /// </summary>
         public static void SaveEquipmentVariables(EquipmentVariables equipmentVariables, string xmlPath)
         {
-            // Any failure, such as an I/O or serialization error, is swallowed, so the caller gets
-            // no sign that the save did not happen. FileMode.Create overwrites an existing file.
+            // Any failure, such as an I/O or serialization error, is passed on to the caller.
+            // FileMode.Create overwrites an existing file.
             try
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(EquipmentVariables));
@@ -29,7 +29,7 @@ namespace SecsGem.Core.Utility
             }
             catch
             {
-
+                throw;
             }
         }
 

@@ -23,9 +23,9 @@ namespace SecsGem.Core.Utility
         /// </summary>
         public static void SetLocalTime(DateTime currentTime)
         {
-            // SetSystemTime expects UTC, so eight hours are subtracted; e.g. 10:00 given becomes
-            // 02:00 UTC. This holds only if the given time is in a zone eight hours ahead of UTC.
-            DateTime systemTime = currentTime.AddHours(-8);
+            // SetSystemTime expects UTC, so the given time is read as this machine's local time and
+            // converted; e.g. 10:00 given in a zone eight hours ahead of UTC becomes 02:00 UTC.
+            DateTime systemTime = currentTime.ToUniversalTime();
             SYSTEMTIME sysTime = new SYSTEMTIME();
             sysTime.wYear = (short)systemTime.Year;
             sysTime.wMonth = (short)systemTime.Month;

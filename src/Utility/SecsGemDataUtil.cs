@@ -679,10 +679,8 @@ namespace SecsGem.Core.Utility
         public static void RemoveCollectionEventLink(string moduleName, int ceid)
         {
             CollectionEvent collectionEvent = GetCollectionEventById(moduleName, ceid);
-            if (collectionEvent != null)
+            if (collectionEvent != null && collectionEvent.Reports != null)
             {
-                // Assumes Reports is not null. Other methods here guard against a null Reports
-                // list, but this one does not.
                 collectionEvent.Reports.Clear();
             }
         }
