@@ -440,7 +440,6 @@ namespace SecsGem.Core
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(sender);
 
             Item item = new ListItem();
-            int count = projobIds.Count;
             // The S16F5 and S16F11 replies carry their one id as a bare string; the multi-job
             // replies put the ids in a nested list, so an empty list gives an empty inner list.
             if (sender.Function == 5 || sender.Function == 11)

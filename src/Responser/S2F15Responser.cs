@@ -135,8 +135,8 @@ namespace SecsGem.Core.Responser
             {
                 return true;
             }
-            // Both formats must count as integer here, or the constant is F8 for the F8 branch
-            // below.
+            // Both formats must count as integer here, except for an F8 constant, which the F8
+            // branch below checks.
             if ((ItemUtil.IsInteger(abstractDataFormat) && ItemUtil.IsInteger(dataFormat)) || abstractDataFormat == DataFormat.F8)
             {
                 if (abstractDataFormat == DataFormat.U8)
