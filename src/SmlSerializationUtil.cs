@@ -27,7 +27,7 @@ namespace SecsGem.Core
             if (secsMessage.Data != null)
             {
                 stringWriter.WriteLine();
-                WriteData(stringWriter, secsMessage.Data, 4);
+                WriteData(stringWriter, secsMessage.Data, LevelIndent);
             }
 
             stringWriter.Write(".");

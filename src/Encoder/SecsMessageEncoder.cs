@@ -23,7 +23,7 @@ namespace SecsGem.Core.Encoder
             // The length covers header plus body but not itself; e.g. a 10-byte header and 20-byte
             // body give 30, in a 34-byte frame.
             int size = length + headerBytes.Length;
-            // The length is written little-endian.
+            // The length is written high byte first.
             byte[] messageLength = BinaryConvert.GetBytesLittleEndian(size);
             byte[] datas = new byte[4+ headerBytes.Length + length];
             Array.Copy(messageLength, 0, datas, 0, messageLength.Length);

@@ -5,12 +5,12 @@ namespace SecsGem.Core.ItemModel
     /// </summary>
     public class DoubleItem : Item
     {
-        private double[] _docValues;
+        private double[] _doubleValues;
 
         private const int Size = 8;
 
         /// <summary>
-        /// Each value becomes Size bytes, written little-endian at offset i * Size; two values give
+        /// Each value becomes Size bytes, written high byte first at offset i * Size; two values give
         /// a 16-byte buffer.
         /// </summary>
         public DoubleItem(params double[] value)
@@ -24,7 +24,7 @@ namespace SecsGem.Core.ItemModel
 
             // The caller's array is kept by reference, so later changes to it alter FirstValue and
             // GetValue but not the encoded bytes.
-            _docValues = value;
+            _doubleValues = value;
         }
 
         public DoubleItem(byte[] bytes)
@@ -40,10 +40,10 @@ namespace SecsGem.Core.ItemModel
             memory = new byte[bytes.Length];
             System.Array.Copy(bytes, 0, memory, 0, bytes.Length);
 
-            _docValues = new double[bytes.Length / Size];
+            _doubleValues = new double[bytes.Length / Size];
             for (var i = 0; i < bytes.Length; i += Size)
             {
-                _docValues[i / Size] = BinaryConvert.GetDoubleLittleEndian(memory, i);
+                _doubleValues[i / Size] = BinaryConvert.GetDoubleLittleEndian(memory, i);
             }
         }
 
@@ -88,12 +88,12 @@ namespace SecsGem.Core.ItemModel
         /// </summary>
         public override string FirstValue()
         {
-            return _docValues.Length > 0 ? _docValues[0].ToString() : "";
+            return _doubleValues.Length > 0 ? _doubleValues[0].ToString() : "";
         }
 
         public override string GetValue()
         {
-            return string.Join(",", _docValues);
+            return string.Join(",", _doubleValues);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace SecsGem.Core.ItemModel
         private const int Size = 4;
 
         /// <summary>
-        /// Each value takes 4 bytes at offset i * Size, little-endian; three values give 12 bytes.
+        /// Each value takes 4 bytes at offset i * Size, high byte first; three values give 12 bytes.
         /// </summary>
         public FloatItem(params float[] value)
             : base(DataFormat.F4)

@@ -10,7 +10,7 @@ namespace SecsGem.Core.ItemModel
         private int[] _intValues;
 
         /// <summary>
-        /// Each value takes 4 bytes at offset i * Size, little-endian; two values give 8 bytes.
+        /// Each value takes 4 bytes at offset i * Size, high byte first; two values give 8 bytes.
         /// </summary>
         public IntItem(params int[] value) : base(DataFormat.I4)
         {

@@ -55,26 +55,26 @@ namespace SecsGem.Core.ItemModel
             byte formatByte = (byte)Format;
 
             // Picks the smallest length-byte count that can hold count: 300 needs 2.
-            byte lengthBytes_Capacitys =
+            byte lengthByteCount =
                 (byte)(count < 255 ? 1 :
                 count < 65535 ? 2 : 3);
 
             byte[] itembuff = null;
             this.GetItemBuffer(ref itembuff);
 
-            bytes = new byte[itembuff.Length + 1 + lengthBytes_Capacitys];
+            bytes = new byte[itembuff.Length + 1 + lengthByteCount];
 
             int index = 0;
             // The format code goes in the upper six bits and the length-byte count in the low two
             // bits.
-            bytes[index] = (byte)((formatByte << 2) | lengthBytes_Capacitys);
+            bytes[index] = (byte)((formatByte << 2) | lengthByteCount);
             index++;
 
             // Writes count most significant byte first: 300 with 2 length bytes gives 0x01 then
             // 0x2C.
-            for (var i = index; i <= lengthBytes_Capacitys; i++)
+            for (var i = index; i <= lengthByteCount; i++)
             {
-                bytes[i] = (byte)((count >> (8 * (lengthBytes_Capacitys - i))) & 0xff);
+                bytes[i] = (byte)((count >> (8 * (lengthByteCount - i))) & 0xff);
                 index++;
             }
 

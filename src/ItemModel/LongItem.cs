@@ -10,7 +10,7 @@ namespace SecsGem.Core.ItemModel
         private long[] _lValues;
 
         /// <summary>
-        /// Each value takes 8 bytes at offset i * Size, little-endian; two values give 16 bytes.
+        /// Each value takes 8 bytes at offset i * Size, high byte first; two values give 16 bytes.
         /// </summary>
         public LongItem(params long[] value) : base(DataFormat.I8)
         {

@@ -10,7 +10,7 @@ namespace SecsGem.Core.ItemModel
         private uint[] _uiValues;
 
         /// <summary>
-        /// Each value takes 4 bytes at offset i * Size, little-endian; two values give 8 bytes.
+        /// Each value takes 4 bytes at offset i * Size, high byte first; two values give 8 bytes.
         /// </summary>
         public UIntItem(params uint[] value)
             : base(DataFormat.U4)

@@ -10,7 +10,7 @@ namespace SecsGem.Core.ItemModel
         private const int Size = 2;
 
         /// <summary>
-        /// Each value takes 2 bytes at offset i * Size, little-endian; three values give 6 bytes.
+        /// Each value takes 2 bytes at offset i * Size, high byte first; three values give 6 bytes.
         /// </summary>
         public UShortItem(params ushort[] value)
             : base(DataFormat.U2)

@@ -20,8 +20,8 @@ namespace SecsGemSerial.Core
             buffer = new byte[10];
             // The converter reverses the platform bytes, so on a little-endian machine the device
             // id lands high byte first in bytes 0 and 1.
-            byte[] byteDataId = BinaryConvert.GetBytesLittleEndian(DeviceId);
-            System.Array.Copy(byteDataId, 0, buffer, 0, byteDataId.Length);
+            byte[] deviceIdBytes = BinaryConvert.GetBytesLittleEndian(DeviceId);
+            System.Array.Copy(deviceIdBytes, 0, buffer, 0, deviceIdBytes.Length);
             //R BitSet
             buffer[0] = (byte)(buffer[0] | 0x80);
             buffer[2] = (byte)(Stream | (ReplyFlag ? 0x80 : 0));
