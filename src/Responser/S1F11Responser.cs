@@ -37,8 +37,7 @@ namespace SecsGem.Core.Responser
                     statusVariableIds.Add(vid);
                 }
             }
-            var sxFy = createS1F12Message(moduleName,statusVariableIds, secsMessage.Header);
-            return sxFy;
+            return createS1F12Message(moduleName,statusVariableIds, secsMessage.Header);
         }
 
         /// <summary>

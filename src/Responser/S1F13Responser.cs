@@ -1,5 +1,6 @@
 using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
+using SecsGem.Core.SecsEnumData;
 using SecsGem.Core.Utility;
 
 namespace SecsGem.Core.Responser
@@ -22,7 +23,7 @@ namespace SecsGem.Core.Responser
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessageHeader);
             Item replyItem = new ListItem();
-            Item comm = new ByteItem(new byte[] {0});
+            Item comm = new ByteItem(new byte[] { (byte)SecsCOMMACK.Accepted });
             replyItem.AddItem(comm);
             var listItem = new ListItem();
             var systemInfo = SecsGemDataUtil.GetSystemInfo(moduleName);

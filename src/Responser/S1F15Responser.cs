@@ -2,6 +2,7 @@ using Aitex.Core.Util;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Operation;
+using SecsGem.Core.SecsEnumData;
 using SecsGem.Core.Utility;
 
 namespace SecsGem.Core.Responser
@@ -15,7 +16,7 @@ namespace SecsGem.Core.Responser
         {
             SecsMessageHeader replyHeader =
                 Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessage.Header);
-            Item replyItem = new ByteItem(new byte[] {0});
+            Item replyItem = new ByteItem(new byte[] { (byte)SecsOFLACK.Acknowledge });
             ControlState controlstate =  SecsGemDataUtil.GetControlState(moduleName);
             // An off-line request is acted on only when the equipment itself has not already gone
             // off-line; the acknowledge byte is zero either way.

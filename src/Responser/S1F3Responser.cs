@@ -11,7 +11,7 @@ namespace SecsGem.Core.Responser
     /// </summary>
     public class S1F3Responser : SecsMessageResponser
     {
-        public override SecsMessage Reply(string moduleNane, SecsMessage secsMessage)
+        public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
 
             // Answers a status-variable value request; the reply list has one value per requested
@@ -25,7 +25,7 @@ namespace SecsGem.Core.Responser
             // An empty id list means every status variable of the module.
             if (listItem.Count() == 0)
             {
-                statusVariableIds = SecsGemDataUtil.GetAllStatusVariableIds(moduleNane);
+                statusVariableIds = SecsGemDataUtil.GetAllStatusVariableIds(moduleName);
             }
             else
             {
@@ -38,8 +38,7 @@ namespace SecsGem.Core.Responser
                     statusVariableIds.Add(vid);
                 }
             }
-            var sxFy = createS1F4Message(moduleNane, statusVariableIds, secsMessage.Header);
-            return sxFy;
+            return createS1F4Message(moduleName, statusVariableIds, secsMessage.Header);
         }
 
         private SecsMessage createS1F4Message(string moduleName, List<int> statusVariableIds, SecsMessageHeader secsMessageHeader)

@@ -35,14 +35,13 @@ namespace SecsGem.Core.Responser
                     ecids.Add(ecid);
                 }
             }
-            var sxFy = createS2F14Message(moduleName,ecids, secsMessage.Header);
-            return sxFy;
+            return createS2F14Message(moduleName,ecids, secsMessage.Header);
         }
 
         private SecsMessage createS2F14Message(string moduleName, List<int> ecids, SecsMessageHeader secsMessageHeader)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessageHeader);
-            var replyItem = new ListItem() as Item;
+            Item replyItem = new ListItem();
             for (int i = 0; i < ecids.Count; i++)
             {
                 var equipmentConstant = SecsGemDataUtil.GetEquipmentConstantById(moduleName,ecids[i]);

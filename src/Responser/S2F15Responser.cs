@@ -51,7 +51,7 @@ namespace SecsGem.Core.Responser
         private SecsMessage createS2F16Message(SecsMessageHeader secsMessageHeader,SecsEAC eac)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessageHeader);
-            var replyItem = new BinaryItem(new []{(byte)eac}) as Item;
+            Item replyItem = new BinaryItem(new []{(byte)eac});
             return new SecsMessage(replyHeader, replyItem, false);
         }
 
@@ -129,59 +129,59 @@ namespace SecsGem.Core.Responser
         /// a wider one, or F4 for F8; for example, a U1 is accepted for a U4 constant but a U8 is
         /// not.
         /// </summary>
-        private bool compareItemType(DataFormat abstractDataFormat, DataFormat dataFormat)
+        private bool compareItemType(DataFormat constantFormat, DataFormat dataFormat)
         {
-            if (abstractDataFormat == dataFormat)
+            if (constantFormat == dataFormat)
             {
                 return true;
             }
             // Both formats must count as integer here, except for an F8 constant, which the F8
             // branch below checks.
-            if ((ItemUtil.IsInteger(abstractDataFormat) && ItemUtil.IsInteger(dataFormat)) || abstractDataFormat == DataFormat.F8)
+            if ((ItemUtil.IsInteger(constantFormat) && ItemUtil.IsInteger(dataFormat)) || constantFormat == DataFormat.F8)
             {
-                if (abstractDataFormat == DataFormat.U8)
+                if (constantFormat == DataFormat.U8)
                 {
                     if (dataFormat == DataFormat.U4 || dataFormat == DataFormat.U2 || dataFormat == DataFormat.U1 || dataFormat == DataFormat.Binary)
                     {
                         return true;
                     }
                 }
-                else if (abstractDataFormat == DataFormat.U4)
+                else if (constantFormat == DataFormat.U4)
                 {
                     if (dataFormat == DataFormat.U2 || dataFormat == DataFormat.U1 || dataFormat == DataFormat.Binary)
                     {
                         return true;
                     }
                 }
-                else if (abstractDataFormat == DataFormat.U2)
+                else if (constantFormat == DataFormat.U2)
                 {
                     if (dataFormat == DataFormat.U1 || dataFormat == DataFormat.Binary)
                     {
                         return true;
                     }
                 }
-                else if (abstractDataFormat == DataFormat.I8)
+                else if (constantFormat == DataFormat.I8)
                 {
                     if (dataFormat == DataFormat.I4 || dataFormat == DataFormat.I2 || dataFormat == DataFormat.I1 || dataFormat == DataFormat.Binary)
                     {
                         return true;
                     }
                 }
-                else if (abstractDataFormat == DataFormat.I4)
+                else if (constantFormat == DataFormat.I4)
                 {
                     if (dataFormat == DataFormat.I2 || dataFormat == DataFormat.I1 || dataFormat == DataFormat.Binary)
                     {
                         return true;
                     }
                 }
-                else if (abstractDataFormat == DataFormat.I2)
+                else if (constantFormat == DataFormat.I2)
                 {
                     if (dataFormat == DataFormat.I1 || dataFormat == DataFormat.Binary)
                     {
                         return true;
                     }
                 }
-                else if (abstractDataFormat == DataFormat.F8)
+                else if (constantFormat == DataFormat.F8)
                 {
                     if (dataFormat == DataFormat.F4)
                     {

@@ -1,5 +1,6 @@
 using Aitex.Core.Util;
 using SecsGem.Core.ItemModel;
+using SecsGem.Core.SecsEnumData;
 using SecsGem.Core.Utility;
 
 namespace SecsGem.Core.Responser
@@ -12,7 +13,7 @@ namespace SecsGem.Core.Responser
         public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessage.Header);
-            var replyItem = new ByteItem(new byte[1]);
+            var replyItem = new ByteItem(new byte[] { (byte)SecsRAC.Done });
             return new SecsMessage(replyHeader, replyItem,false);
         }
     }

@@ -16,7 +16,7 @@ namespace SecsGem.Core.Responser
         public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessage.Header);
-            var replyItem = new ByteItem(new byte[1]);
+            var replyItem = new ByteItem(new byte[] { (byte)SecsCMDA.Done });
             return new SecsMessage(replyHeader, replyItem, false);
         }
     }

@@ -96,10 +96,10 @@ namespace SecsGem.Core.Responser
             {
                 // A trace id already in use is replaced: the old trace is removed, which stops it.
                 SecsGemDataUtil.RemoveTraceReport(moduleName, traceReportId);
-                var traceReSultId = new TraceReport(moduleName, secsMessage.Header.DeviceId, traceReportId,
+                var traceReport = new TraceReport(moduleName, secsMessage.Header.DeviceId, traceReportId,
                     totalSample, dsperInt,
                     reportGroupSize, svids);
-                SecsGemDataUtil.AddTraceReport(moduleName, traceReSultId);
+                SecsGemDataUtil.AddTraceReport(moduleName, traceReport);
             }
             return createS2F24Message(secsMessage.Header, tiackResult);
         }
@@ -162,7 +162,7 @@ namespace SecsGem.Core.Responser
         private SecsMessage createS2F24Message(SecsMessageHeader secsMessageHeader, SecsTIACCK sp)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessageHeader);
-            var replyItem = new BinaryItem(new[] {(byte) (sp)}) as Item;
+            Item replyItem = new BinaryItem(new[] {(byte) (sp)});
             return new SecsMessage(replyHeader, replyItem, false);
         }
     }

@@ -16,23 +16,22 @@ namespace SecsGem.Core.Responser
             List<int> ids = new List<int>();
             if (item.Count() == 0)
             {
-                var equConstantIds = SecsGemDataUtil.GetAllEquipmentConstantIds(moduleName);
-                ids = equConstantIds;
+                ids = SecsGemDataUtil.GetAllEquipmentConstantIds(moduleName);
             }
             else
             {
                 for (int i = 0; i < item.Count(); i++)
                 {
-                    var items = item.DataItems[i];
+                    var idItem = item.DataItems[i];
                     var id = -1;
-                    int.TryParse(items.FirstValue(), out id);
+                    int.TryParse(idItem.FirstValue(), out id);
                     ids.Add(id);
                 }
             }
-            return PrapareReplyS2F30(moduleName, ids, secsMessage.Header);
+            return PrepareReplyS2F30(moduleName, ids, secsMessage.Header);
         }
 
-        private SecsMessage PrapareReplyS2F30(string moduleName, List<int> constantIds, SecsMessageHeader header)
+        private SecsMessage PrepareReplyS2F30(string moduleName, List<int> constantIds, SecsMessageHeader header)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item item = new ListItem();
@@ -52,9 +51,9 @@ namespace SecsGem.Core.Responser
                     }
                     else
                     {
-                        var ownerItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.Min);
-                        if (ownerItem != null)
-                            conItem.AddItem(ownerItem);
+                        var valueItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.Min);
+                        if (valueItem != null)
+                            conItem.AddItem(valueItem);
                         else
                             conItem.AddItem(ItemUtil.GetEmptyItem(equConstant.ValueType));
                     }
@@ -64,9 +63,9 @@ namespace SecsGem.Core.Responser
                     }
                     else
                     {
-                        var ownerItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.Max);
-                        if (ownerItem != null)
-                            conItem.AddItem(ownerItem);
+                        var valueItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.Max);
+                        if (valueItem != null)
+                            conItem.AddItem(valueItem);
                         else
                             conItem.AddItem(ItemUtil.GetEmptyItem(equConstant.ValueType));
                     }
@@ -76,9 +75,9 @@ namespace SecsGem.Core.Responser
                     }
                     else
                     {
-                        var ownerItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.DefaultValue);
-                        if (ownerItem != null)
-                            conItem.AddItem(ownerItem);
+                        var valueItem = ItemUtil.GetItem(equConstant.ValueType, equConstant.DefaultValue);
+                        if (valueItem != null)
+                            conItem.AddItem(valueItem);
                         else
                             conItem.AddItem(ItemUtil.GetEmptyItem(equConstant.ValueType));
                     }
@@ -88,9 +87,9 @@ namespace SecsGem.Core.Responser
                     }
                     else
                     {
-                        var ownerItem = ItemUtil.GetItem(DataFormat.Ascii, equConstant.Units);
-                        if (ownerItem != null)
-                            conItem.AddItem(ownerItem);
+                        var valueItem = ItemUtil.GetItem(DataFormat.Ascii, equConstant.Units);
+                        if (valueItem != null)
+                            conItem.AddItem(valueItem);
                         else
                             conItem.AddItem(ItemUtil.GetEmptyItem(DataFormat.Ascii));
                     }
@@ -108,8 +107,7 @@ namespace SecsGem.Core.Responser
                     item.AddItem(listItem);
                 }
             }
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, item, false);
-            return replyRecipe2;
+            return new SecsMessage(replyHeader, item, false);
         }
     }
 }

@@ -11,15 +11,15 @@ namespace SecsGem.Core.Responser
     {
         public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
-            var item = secsMessage.Data.GetString();
+            var timeText = secsMessage.Data.GetString();
             var systemInfo = SecsGemDataUtil.GetSystemInfo(moduleName);
             if (systemInfo == null)
                 return PrepareReplyS2F32(secsMessage.Header, SecsTIACK.Error);
-            if (item.Length != systemInfo.ClockFormat.Length)
+            if (timeText.Length != systemInfo.ClockFormat.Length)
                 return PrepareReplyS2F32(secsMessage.Header, SecsTIACK.Error);
             try
             {
-                var time = DateTime.ParseExact(item, systemInfo.ClockFormat, CultureInfo.CurrentCulture);
+                var time = DateTime.ParseExact(timeText, systemInfo.ClockFormat, CultureInfo.CurrentCulture);
                 LocalTimeUtil.SetLocalTime(time);
                 return PrepareReplyS2F32(secsMessage.Header, SecsTIACK.OK);
             }
@@ -33,8 +33,7 @@ namespace SecsGem.Core.Responser
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item replyItem = new ByteItem(new byte[] { (byte)type });
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
-            return replyRecipe2;
+            return new SecsMessage(replyHeader, replyItem, false);
         }
     }
 }

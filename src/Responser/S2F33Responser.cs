@@ -20,14 +20,12 @@ namespace SecsGem.Core.Responser
             {
                 return ReplyAcknowledge(secsMessage.Header, SecsDRACK.DeniedInvalidFormat);
             }
-            Item first = item.DataItems[0];
             ListItem second = item.DataItems[1] as ListItem;
             if (second == null)
             {
                 return ReplyAcknowledge(secsMessage.Header, SecsDRACK.DeniedInvalidFormat);
             }
-            SecsDRACK ackc7 = SecsDRACK.Accept;
-            List<int> vIdLists = new List<int>();
+            SecsDRACK drack = SecsDRACK.Accept;
             if (second.Count() == 0)
             {
                 ClearReportLink(moduleName);
@@ -40,20 +38,20 @@ namespace SecsGem.Core.Responser
                     var rptItemLists = second.DataItems[i] as ListItem;
                     if (rptItemLists == null || rptItemLists.Count() < 2)
                     {
-                        ackc7 = SecsDRACK.DeniedInvalidFormat;
-                        return ReplyAcknowledge(secsMessage.Header, ackc7);
+                        drack = SecsDRACK.DeniedInvalidFormat;
+                        return ReplyAcknowledge(secsMessage.Header, drack);
                     }
-                    var cRptId = rptItemLists.DataItems[0];
+                    var rptIdItem = rptItemLists.DataItems[0];
                     int rptId;
-                    if (!int.TryParse(cRptId.GetValue(), out rptId))
+                    if (!int.TryParse(rptIdItem.GetValue(), out rptId))
                     {
                         return ReplyAcknowledge(secsMessage.Header, SecsDRACK.DeniedInvalidFormat);
                     }
                     List<int> vIds = null;
-                    ackc7 = CheckReportDefine(moduleName, rptId, rptItemLists, out vIds);
-                    if (ackc7 != SecsDRACK.Accept)
+                    drack = CheckReportDefine(moduleName, rptId, rptItemLists, out vIds);
+                    if (drack != SecsDRACK.Accept)
                     {
-                        return ReplyAcknowledge(secsMessage.Header, ackc7);
+                        return ReplyAcknowledge(secsMessage.Header, drack);
                     }
                     if (!reportDic.ContainsKey(rptId))
                     {
@@ -69,7 +67,7 @@ namespace SecsGem.Core.Responser
                     DefineReports(moduleName, reportDic);
                 }
             }
-            return ReplyAcknowledge(secsMessage.Header, ackc7);
+            return ReplyAcknowledge(secsMessage.Header, drack);
         }
 
         private void ClearReportLink(string moduleName)
@@ -109,22 +107,22 @@ namespace SecsGem.Core.Responser
         private SecsDRACK CheckReportDefine(string moduleName, int rptId, ListItem item, out List<int> vIds)
         {
             vIds = new List<int>();
-            var cVarIds = item.DataItems[1] as ListItem;
-            if (cVarIds == null)
+            var vIdItems = item.DataItems[1] as ListItem;
+            if (vIdItems == null)
             {
                 return SecsDRACK.DeniedInvalidFormat;
             }
-            for (int i = 0; i < cVarIds.Count(); i++)
+            for (int i = 0; i < vIdItems.Count(); i++)
             {
-                var firs = cVarIds.DataItems[i];
+                var vIdItem = vIdItems.DataItems[i];
                 int vId;
-                if (!int.TryParse(firs.GetValue(), out vId))
+                if (!int.TryParse(vIdItem.GetValue(), out vId))
                 {
                     return SecsDRACK.DeniedInvalidFormat;
                 }
                 vIds.Add(vId);
             }
-            if (cVarIds.Count() != 0)
+            if (vIdItems.Count() != 0)
             {
                 if (SecsGemDataUtil.IsReportContained(moduleName, rptId))
                 {
@@ -195,8 +193,7 @@ namespace SecsGem.Core.Responser
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item replyItem = new BinaryItem(new byte[] { (byte)type });
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
-            return replyRecipe2;
+            return new SecsMessage(replyHeader, replyItem, false);
         }
     }
 }

@@ -20,14 +20,12 @@ namespace SecsGem.Core.Responser
             {
                 return ReplyAcknowledge(secsMessage.Header, SecsLRACK.DeniedInvalidFormat);
             }
-            Item first = item.DataItems[0];
             ListItem second = item.DataItems[1] as ListItem;
             if (second == null)
             {
                 return ReplyAcknowledge(secsMessage.Header, SecsLRACK.DeniedInvalidFormat);
             }
-            SecsLRACK ackc7 = SecsLRACK.Accept;
-            List<int> vIdLists = new List<int>();
+            SecsLRACK lrack = SecsLRACK.Accept;
             if (second.Count() != 0)
             {
                 Dictionary<int, List<int>> ceidRptids = new Dictionary<int, List<int>>();
@@ -36,8 +34,8 @@ namespace SecsGem.Core.Responser
                     var ceidRptItemLists = second.DataItems[i] as ListItem;
                     if (ceidRptItemLists == null || ceidRptItemLists.Count() < 2)
                     {
-                        ackc7 = SecsLRACK.DeniedInvalidFormat;
-                        return ReplyAcknowledge(secsMessage.Header, ackc7);
+                        lrack = SecsLRACK.DeniedInvalidFormat;
+                        return ReplyAcknowledge(secsMessage.Header, lrack);
                     }
                     var ceidItem = ceidRptItemLists.DataItems[0];
                     int ceidId;
@@ -45,15 +43,15 @@ namespace SecsGem.Core.Responser
                     {
                         return ReplyAcknowledge(secsMessage.Header, SecsLRACK.DeniedInvalidFormat);
                     }
-                    List<int> vIds = null;
-                    ackc7 = CheckCollectEventDefine(moduleName, ceidId, ceidRptItemLists, out vIds);
-                    if (ackc7 != SecsLRACK.Accept)
+                    List<int> rptIds = null;
+                    lrack = CheckCollectEventDefine(moduleName, ceidId, ceidRptItemLists, out rptIds);
+                    if (lrack != SecsLRACK.Accept)
                     {
-                        return ReplyAcknowledge(secsMessage.Header, ackc7);
+                        return ReplyAcknowledge(secsMessage.Header, lrack);
                     }
                     if (!ceidRptids.ContainsKey(ceidId))
                     {
-                        ceidRptids.Add(ceidId, vIds);
+                        ceidRptids.Add(ceidId, rptIds);
                     }
                     else
                     {
@@ -70,7 +68,7 @@ namespace SecsGem.Core.Responser
                 SecsGemDataUtil.RemoveAllCeidLinks(moduleName);
                 InnerOperation.DoOperation(moduleName + "_Report");
             }
-            return ReplyAcknowledge(secsMessage.Header, ackc7);
+            return ReplyAcknowledge(secsMessage.Header, lrack);
         }
 
         private void DefineCollectionEvents(string moduleName, Dictionary<int, List<int>> ceidRptids)
@@ -94,16 +92,16 @@ namespace SecsGem.Core.Responser
         private SecsLRACK CheckCollectEventDefine(string moduleName, int ceid, ListItem item, out List<int> rptids)
         {
             rptids = new List<int>();
-            var firs = item.DataItems[1] as ListItem;
-            if (firs == null)
+            var rptIdItems = item.DataItems[1] as ListItem;
+            if (rptIdItems == null)
             {
                 return SecsLRACK.DeniedInvalidFormat;
             }
-            for (int i = 0; i < firs.Count(); i++)
+            for (int i = 0; i < rptIdItems.Count(); i++)
             {
-                var second = firs.DataItems[i];
+                var rptIdItem = rptIdItems.DataItems[i];
                 int rptid;
-                if (!int.TryParse(second.GetValue(), out rptid))
+                if (!int.TryParse(rptIdItem.GetValue(), out rptid))
                 {
                     return SecsLRACK.DeniedInvalidFormat;
                 }
@@ -115,7 +113,7 @@ namespace SecsGem.Core.Responser
             }
             else
             {
-                if (firs.Count() != 0)
+                if (rptIdItems.Count() != 0)
                 {
                     if (SecsGemDataUtil.IsContainLink(moduleName, ceid))
                     {
@@ -147,8 +145,7 @@ namespace SecsGem.Core.Responser
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item replyItem = new BinaryItem(new byte[] { (byte)type });
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
-            return replyRecipe2;
+            return new SecsMessage(replyHeader, replyItem, false);
         }
     }
 }

@@ -20,8 +20,8 @@ namespace SecsGem.Core.Responser
                 return PrepareReplyS2F38(secsMessage.Header, SecsERACK.DeniedCeidNotExist);
             }
             BooleanItem first = item.DataItems[0] as BooleanItem;
-            bool flag;
-            if (first == null || !bool.TryParse(first.GetValue(), out flag))
+            bool enable;
+            if (first == null || !bool.TryParse(first.GetValue(), out enable))
             {
                 return PrepareReplyS2F38(secsMessage.Header, SecsERACK.DeniedCeidNotExist);
             }
@@ -52,12 +52,12 @@ namespace SecsGem.Core.Responser
             }
             if (ceidList.Count != 0)
             {
-                EnableDispableCeids(moduleName, flag, ceidList);
+                EnableDisableCeids(moduleName, enable, ceidList);
             }
             return PrepareReplyS2F38(secsMessage.Header, ack);
         }
 
-        private void EnableDispableCeids(string moduleName, bool enabled, List<int> ceidList)
+        private void EnableDisableCeids(string moduleName, bool enabled, List<int> ceidList)
         {
             for (int i = 0; i < ceidList.Count(); i++)
             {
@@ -70,8 +70,7 @@ namespace SecsGem.Core.Responser
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item replyItem = new BinaryItem(new byte[] { (byte)type });
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
-            return replyRecipe2;
+            return new SecsMessage(replyHeader, replyItem, false);
         }
     }
 }

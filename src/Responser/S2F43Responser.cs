@@ -3,6 +3,8 @@ using SecsGem.Core.Constant;
 using SecsGem.Core.EnumData;
 using SecsGem.Core.ItemModel;
 using SecsGem.Core.Operation;
+using SecsGem.Core.SecsEnumData;
+using SecsGem.Core.Spooling;
 using SecsGem.Core.Utility;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,31 +26,30 @@ namespace SecsGem.Core.Responser
             }
             else
             {
-                List<Item> deviceItems = new List<Item>();
+                List<Item> errorItems = new List<Item>();
                 List<string> functions = new List<string>();
                 for (int i = 0; i < request.Count(); i++)
                 {
-                    Item function = ContentFunctionAndCreatDevice(request.DataItems[i], ref functions);
-                    if (function != null)
+                    Item errorItem = CheckSpoolingStreamFunctions(request.DataItems[i], ref functions);
+                    if (errorItem != null)
                     {
-                        deviceItems.Add(function);
+                        errorItems.Add(errorItem);
                     }
                 }
 
-                if (deviceItems.Count != 0)
+                if (errorItems.Count != 0)
                 {
                     item.AddItem(new ByteItem(new byte[] { 0x01 }));
-                    for (int i = 0; i < deviceItems.Count(); i++)
-                        item.AddItem(deviceItems[i]);
-                    SecsMessage s2f44 = new SecsMessage(replyHeader, item, false);
-                    return s2f44;
+                    for (int i = 0; i < errorItems.Count(); i++)
+                        item.AddItem(errorItems[i]);
+                    return new SecsMessage(replyHeader, item, false);
                 }
                 else
                 {
-                    var equStatus = SecsGemDataUtil.GetEquipmentVariables(moduleName);
-                    if (equStatus != null)
+                    var equipmentVariables = SecsGemDataUtil.GetEquipmentVariables(moduleName);
+                    if (equipmentVariables != null)
                     {
-                        equStatus.SpoolingStreamFunctions.AddRange(functions);
+                        equipmentVariables.SpoolingStreamFunctions.AddRange(functions);
                         InnerOperation.DoOperation(SecsGemDataItemName.RESET_SPOOLING);
                     }
                     return ReplyAcknowledge(replyHeader);
@@ -58,29 +59,29 @@ namespace SecsGem.Core.Responser
 
         public SecsMessage ReplyAcknowledge(SecsMessageHeader header)
         {
-            Item replyItem1 = new ListItem();
-            replyItem1.AddItem(new ByteItem(new byte[] { 0x00 }));
-            replyItem1.AddList();
-            SecsMessage replyRecipe2 = new SecsMessage(header, replyItem1, false);
-            return replyRecipe2;
+            Item replyItem = new ListItem();
+            replyItem.AddItem(new ByteItem(new byte[] { 0x00 }));
+            replyItem.AddList();
+            return new SecsMessage(header, replyItem, false);
         }
 
         /// <summary>
-        /// identifies the stream and function numbers of the stream and function and create Spooling device
+        /// Checks one stream and its functions for spooling: returns the error entry for the
+        /// stream, or null after adding its spooling keys to functions.
         /// </summary>
-        /// <param name="device"></param>
+        /// <param name="streamEntry"></param>
         /// <param name="functions"></param>
         /// <returns></returns>
-        private Item ContentFunctionAndCreatDevice(Item device, ref List<string> functions)
+        private Item CheckSpoolingStreamFunctions(Item streamEntry, ref List<string> functions)
         {
             Item res = new ListItem();
-            Item streamItem = device.DataItems[0];
-            Item funcItem = device.DataItems[1];
+            Item streamItem = streamEntry.DataItems[0];
+            Item funcItem = streamEntry.DataItems[1];
             var stream = ItemUtil.GetBytePropertyValue(streamItem);
             if (stream == 1)
             {
                 res.AddItem(streamItem);
-                res.AddItem(new ByteItem(new byte[] { 0x01 }));
+                res.AddItem(new ByteItem(new byte[] { (byte)SecsSTRACK.NotAllowed }));
                 res.AddList();
                 return res;
             }
@@ -88,7 +89,7 @@ namespace SecsGem.Core.Responser
             if (!StreamFunctionUtil.CheckStream(stream))
             {
                 res.AddItem(streamItem);
-                res.AddItem(new ByteItem(new byte[] { 0x02 }));
+                res.AddItem(new ByteItem(new byte[] { (byte)SecsSTRACK.StreamUnknown }));
                 res.AddList();
                 return res;
             }
@@ -100,7 +101,7 @@ namespace SecsGem.Core.Responser
                 if (!StreamFunctionUtil.CheckFunction(func))
                 {
                     res.AddItem(streamItem);
-                    res.AddItem(new ByteItem(new byte[] { 0x03 }));
+                    res.AddItem(new ByteItem(new byte[] { (byte)SecsSTRACK.FunctionUnkownForStream }));
                     res.AddList();
                     res[0].AddItem(funcValue);
                     return res;
@@ -109,16 +110,16 @@ namespace SecsGem.Core.Responser
                 if (func % 2 == 0)
                 {
                     res.AddItem(streamItem);
-                    res.AddItem(new ByteItem(new byte[] { 0x04 }));
+                    res.AddItem(new ByteItem(new byte[] { (byte)SecsSTRACK.SecondaryFunction }));
                     res.AddList();
                     res[0].AddItem(funcValue);
                     return res;
                 }
-                tempFunction.Add(string.Format("S{0}F{1}", stream, func));
+                tempFunction.Add(string.Format(SpoolingCommonDefinePanel.secsStreamAndFunctionValue, stream, func));
             }
             if (funcItem.Count() == 0)
             {
-                functions.Add(string.Format("S{0}F{0}s", stream));
+                functions.Add(string.Format(SpoolingCommonDefinePanel.secsStreamAllValue, stream));
             }
             else
             {

@@ -14,30 +14,30 @@ namespace SecsGem.Core.Responser
         {
             //套接Item
             Item item = secsMessage.Data as ListItem;
-            var ging = SecsACKC5.Accepted;
+            var ack = SecsACKC5.Accepted;
             if (item == null || item.Count() < 2)
             {
                 return ReplyCommand(secsMessage.Header, SecsACKC5.Error);
             }
             Item firstItem = item.DataItems[0];
-            byte enable;
-            if (!byte.TryParse(firstItem.GetValue(), out enable))
+            byte alarmEnableCode;
+            if (!byte.TryParse(firstItem.GetValue(), out alarmEnableCode))
             {
                 return ReplyCommand(secsMessage.Header, SecsACKC5.Error);
             }
-            bool enabled = enable >> 7 == 1;
+            bool enabled = alarmEnableCode >> 7 == 1;
             Item secondItem = item.DataItems[1];
-            var s = secondItem.GetValue();
+            var alidText = secondItem.GetValue();
             int alid = -1;
-            int.TryParse(s, out alid);
+            int.TryParse(alidText, out alid);
             if (alid != 0 &&
                 !SecsGemDataUtil.IsAlarmContained(moduleName, alid))
             {
-                ging = SecsACKC5.Error;
+                ack = SecsACKC5.Error;
             }
             else
             {
-                if (string.IsNullOrEmpty(s))
+                if (string.IsNullOrEmpty(alidText))
                 {
                     SecsGemDataUtil.EnabledAllAlarm(moduleName, enabled);
                 }
@@ -52,15 +52,14 @@ namespace SecsGem.Core.Responser
                 }
                 InnerOperation.DoOperation(moduleName + "_Report");
             }
-            return ReplyCommand(secsMessage.Header, ging);
+            return ReplyCommand(secsMessage.Header, ack);
         }
 
         private SecsMessage ReplyCommand(SecsMessageHeader header, SecsACKC5 type)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item replyItem = new BinaryItem(new byte[] { (byte)type });
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
-            return replyRecipe2;
+            return new SecsMessage(replyHeader, replyItem, false);
         }
     }
 }

@@ -14,13 +14,13 @@ namespace SecsGem.Core.Responser
         public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
             Item item = secsMessage.Data;
-            string str = item.GetValue();
-            var s = str.Split(',');
+            string alarmIdsText = item.GetValue();
+            var alarmIdTexts = alarmIdsText.Split(',');
 
             List<int> alarmIds = new List<int>();
 
             // An empty or whitespace-only request means every alarm id for the module is reported.
-            if (string.IsNullOrEmpty(str.Trim()))
+            if (string.IsNullOrEmpty(alarmIdsText.Trim()))
             {
                 alarmIds = SecsGemDataUtil.GetAllAlarmIds(moduleName);
             }
@@ -28,20 +28,20 @@ namespace SecsGem.Core.Responser
             {
                 // Blank entries between commas are skipped; any non-blank entry that is not an
                 // integer makes int.Parse throw.
-                for (int i = 0; i < s.Length; i++)
+                for (int i = 0; i < alarmIdTexts.Length; i++)
                 {
-                    if (!string.IsNullOrEmpty(s[i].Trim()))
+                    if (!string.IsNullOrEmpty(alarmIdTexts[i].Trim()))
                     {
-                        alarmIds.Add(int.Parse(s[i].Trim()));
+                        alarmIds.Add(int.Parse(alarmIdTexts[i].Trim()));
                     }
                 }
             }
-            return BuilderS5F6(moduleName, secsMessage.Header, alarmIds);
+            return BuildS5F6(moduleName, secsMessage.Header, alarmIds);
         }
         /// <summary>
         /// Each entry is a three-item list in fixed order: alarm code byte, alarm id, description.
         /// </summary>
-        private SecsMessage BuilderS5F6(string moduleName, SecsMessageHeader header, List<int> alarmIds)
+        private SecsMessage BuildS5F6(string moduleName, SecsMessageHeader header, List<int> alarmIds)
         {
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item item = new ListItem();

@@ -16,9 +16,9 @@ namespace SecsGem.Core.Responser
             // The id list comes only from enabled alarms, so the code byte should be 0x80 for
             // every configured entry.
             List<int> alarmIds = SecsGemDataUtil.GetAllEnabledAlramIds(moduleName);
-            return BuilderS5F8(moduleName, secsMessage.Header, alarmIds);
+            return BuildS5F8(moduleName, secsMessage.Header, alarmIds);
         }
-        private SecsMessage BuilderS5F8(string moduleName, SecsMessageHeader header, List<int> alarmIds)
+        private SecsMessage BuildS5F8(string moduleName, SecsMessageHeader header, List<int> alarmIds)
         {
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(header);
             Item item = new ListItem();

@@ -9,10 +9,9 @@ namespace SecsGem.Core.Responser
         public override SecsMessage Reply(string moduleName, SecsMessage secsMessage)
         {
             var replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(secsMessage.Header);
-            var ging = SecsACKC6.Accepted;
-            Item replyItem = new BinaryItem(new byte[] { (byte)ging });
-            SecsMessage replyRecipe2 = new SecsMessage(replyHeader, replyItem, false);
-            return replyRecipe2;
+            var ack = SecsACKC6.Accepted;
+            Item replyItem = new BinaryItem(new byte[] { (byte)ack });
+            return new SecsMessage(replyHeader, replyItem, false);
         }
     }
 }
