@@ -126,18 +126,18 @@ namespace SecsGem.Core
                     ItemModel.ListItem itemAnnotated = new ItemModel.ListItem();
                    ItemModel.Item itemId = new ItemModel.IntItem(new int[] { reportVariable.Id });
                     itemAnnotated.AddItem(itemId);
-                    BuilderReportItemValue(moduleName, itemAnnotated, reportVariable, dvid, objDvid);
+                    BuildReportItemValue(moduleName, itemAnnotated, reportVariable, dvid, objDvid);
                     itemResult.AddItem(itemAnnotated);
                 }
                 else
                 {
-                    BuilderReportItemValue(moduleName, itemResult, reportVariable, dvid,objDvid);
+                    BuildReportItemValue(moduleName, itemResult, reportVariable, dvid,objDvid);
                 }
             }
             return itemResult;
         }
 
-        private static void BuilderReportItemValue(string moduleName, ItemModel.Item itemResult, ReportVariable reportVariable, Dictionary<string, string> dvid, Dictionary<string, object> objDvid)
+        private static void BuildReportItemValue(string moduleName, ItemModel.Item itemResult, ReportVariable reportVariable, Dictionary<string, string> dvid, Dictionary<string, object> objDvid)
         {
             // Unknown variable ids and unknown variable types fall back to an empty U2 item, so
             // the value count always matches the report.

@@ -102,7 +102,7 @@ namespace SecsGem.Core
         public static SecsMessage CreateUnrecognizeDeviceId(SecsMessageHeader sender)
         {
 
-            return CreateErrorMessagetReply_Local(sender, 1);
+            return CreateS9ErrorReply(sender, 1);
         }
         /// <summary>
         /// 无效流
@@ -112,7 +112,7 @@ namespace SecsGem.Core
         public static SecsMessage CreateUnrecognizeStream(SecsMessageHeader sender)
         {
 
-            return CreateErrorMessagetReply_Local(sender, 3);
+            return CreateS9ErrorReply(sender, 3);
         }
         /// <summary>
         /// 无效功能码
@@ -122,7 +122,7 @@ namespace SecsGem.Core
         public static SecsMessage CreateUnrecognizeFunction(SecsMessageHeader sender)
         {
 
-            return CreateErrorMessagetReply_Local(sender, 5);
+            return CreateS9ErrorReply(sender, 5);
         }
         /// <summary>
         /// 无效数据
@@ -132,21 +132,21 @@ namespace SecsGem.Core
         public static SecsMessage CreateIllegalData(SecsMessageHeader sender)
         {
 
-            return CreateErrorMessagetReply_Local(sender, 7);
+            return CreateS9ErrorReply(sender, 7);
 
         }
 
         public static SecsMessage CreateDataTooLong(SecsMessageHeader sender)
         {
 
-            return CreateErrorMessagetReply_Local(sender, 9);
+            return CreateS9ErrorReply(sender, 9);
         }
 
         /// <summary>
         /// The body of an S9 error is the rejected message's header encoded to bytes, sent back as
         /// one binary item so the host can see which message was rejected.
         /// </summary>
-        private static SecsMessage CreateErrorMessagetReply_Local(SecsMessageHeader sender, byte function)
+        private static SecsMessage CreateS9ErrorReply(SecsMessageHeader sender, byte function)
         {
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(sender);
             // An S9 error goes out on stream 9 with the given function, not the reply function.
@@ -170,7 +170,7 @@ namespace SecsGem.Core
         /// <returns></returns>
         public static SecsMessage CreateS2F41AcknoledgeReply(SecsMessageHeader sender)
         {
-            return CreateRemoteControlErrorAcknoledgeReply(sender);
+            return CreateRemoteControlAcknowledgeReply(sender);
         }
 
         public static SecsMessage CreateS2F41ErrorReply(SecsMessageHeader sender, string reason)
@@ -180,7 +180,7 @@ namespace SecsGem.Core
 
         public static SecsMessage CreateS2F49AcknowledgeReply(SecsMessageHeader sender)
         {
-            return CreateRemoteControlErrorAcknoledgeReply(sender);
+            return CreateRemoteControlAcknowledgeReply(sender);
         }
 
         public static SecsMessage CreateS2F49ErrorReply(SecsMessageHeader sender,string reason)
@@ -192,12 +192,12 @@ namespace SecsGem.Core
         /// Body is a list of a single binary 0 followed by an empty list, the acknowledge with no
         /// parameter errors.
         /// </summary>
-        private static SecsMessage CreateRemoteControlErrorAcknoledgeReply(SecsMessageHeader sender)
+        private static SecsMessage CreateRemoteControlAcknowledgeReply(SecsMessageHeader sender)
         {
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(sender);
 
             Item item = new ListItem();
-            Item subItem = new BinaryItem(new byte[] { 0 });
+            Item subItem = new BinaryItem(new byte[] { (byte)SecsHCACK.Acknowledge });
 
             item.AddItem(subItem);
 
@@ -213,9 +213,9 @@ namespace SecsGem.Core
             SecsMessageHeader replyHeader = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderReplyHeader(sender);
 
             Item item = new ListItem();
-            // Code 3 is always sent with the reason as ASCII text, in place of the parameter error
-            // list.
-            Item subItem = new BinaryItem(new byte[] { 3 });
+            // InvalidParameter (3) is always sent with the reason as ASCII text, in place of the
+            // parameter error list.
+            Item subItem = new BinaryItem(new byte[] { (byte)SecsHCACK.InvalidParameter });
 
             item.AddItem(subItem);
             subItem = new StringItem(DataFormat.Ascii, reason);
@@ -358,8 +358,8 @@ namespace SecsGem.Core
 
             Item item = new ListItem();
 
-            Item modeSsubItem = new StringItem(DataFormat.Ascii, ppid);
-            item.AddItem(modeSsubItem);        
+            Item ppidItem = new StringItem(DataFormat.Ascii, ppid);
+            item.AddItem(ppidItem);        
             // When no system info is found for the module, name and version are sent as empty
             // strings rather than left out.
             SecsGemSystemInfo systemInfo = SecsGemDataUtil.GetSystemInfo(moduleName);
@@ -459,8 +459,8 @@ namespace SecsGem.Core
             }
 
             // The acknowledge item always follows the ids as the last element of the body.
-            Item responeAcknowldgeItem = SecsMessageFactory.CreateS16Acknowledge(result, reason);
-            item.AddItem(responeAcknowldgeItem);
+            Item acknowledgeItem = SecsMessageFactory.CreateS16Acknowledge(result, reason);
+            item.AddItem(acknowledgeItem);
             
             return new SecsMessage(replyHeader, item, false);
         }

@@ -303,7 +303,7 @@ namespace SecsGem.Core
             var header = Singleton<SecsMessageHeaderBuilder>.Instance.BuilderPrimaryHeader(deviceId, 5, 1, headerType, rbit, ebit, blockNo);
 
             var alarmInfo = new ListItem();
-            var alarmCode = (byte)((byte)(set ? 1 : 0) << 7 | (byte)alarmVariable.AlarmLevel);
+            var alarmCode = (byte)((set ? 1 : 0) << 7 | (byte)alarmVariable.AlarmLevel);
             var item = new BinaryItem(alarmCode);
             alarmInfo.AddItem(item);
 
