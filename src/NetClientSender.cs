@@ -33,7 +33,7 @@ namespace SecsGem.Core
         /// </summary>
         private SecsGem.Core.Encoder.MessageEncoder _messageEncoder = null;
 
-        private bool _threadRuning = false;
+        private bool _threadRunning = false;
 
         /// <summary>
         /// Outgoing messages. The head is only peeked while it is being sent, so a message stays
@@ -95,7 +95,7 @@ namespace SecsGem.Core
             _messageEncoder = encoder;
             _timeout = T3;
             // Must be true before the loop starts, or SendData would exit at once.
-            _threadRuning = true;
+            _threadRunning = true;
             //线程开启           
             Task.Run(SendData);
         }
@@ -110,7 +110,6 @@ namespace SecsGem.Core
         {
             DataQueueEntity dataQueueEntity = new DataQueueEntity();
             dataQueueEntity.SetSecsMessage(data);
-            DataQueueEntity retData = dataQueueEntity;
 
             if (_clientChannelState != ClientChannelState.Communicating)
             {
@@ -119,7 +118,7 @@ namespace SecsGem.Core
                 return;
             }         
 
-            _queue.Enqueue(retData);
+            _queue.Enqueue(dataQueueEntity);
         }
 
         /// <summary>
@@ -184,13 +183,13 @@ namespace SecsGem.Core
         #endregion
 
         /// <summary>
-        /// Send loop. It runs until Dispose clears _threadRuning and sleeps while there is no
+        /// Send loop. It runs until Dispose clears _threadRunning and sleeps while there is no
         /// socket or no message. An exception is logged and the loop carries on with the same head
         /// message.
         /// </summary>
         private void SendData()
         {
-            while(this._threadRuning)
+            while(this._threadRunning)
             {
                 try
                 {
@@ -282,10 +281,9 @@ namespace SecsGem.Core
                             }                            
 
                             //那么就把当前的数据出队列之后就把这个消息放到队列的末尾，一会儿继续发送
-                            DataQueueEntity tmepData = msgData;
                             // The entity is rotated to the back of the queue, so other messages
                             // are sent before this one is retried.
-                            tmepData.SetRetryCount(tmepData.GetRetryCount() + 1);
+                            msgData.SetRetryCount(msgData.GetRetryCount() + 1);
 
                             _queue.TryDequeue(out msgData);
 
@@ -348,7 +346,7 @@ namespace SecsGem.Core
 
                 SecsGem.Core.Utility.LogUtil.WriteSendBuffer(sendBuffer);
 
-                int sendCount = this._socket.Send(sendBuffer, SocketFlags.None);
+                this._socket.Send(sendBuffer, SocketFlags.None);
 
                 return true;
             }
@@ -365,7 +363,7 @@ namespace SecsGem.Core
         /// </summary>
         public void Dispose()
         {
-            this._threadRuning = false;
+            this._threadRunning = false;
             while (this._queue.Count != 0)
             {
                 DataQueueEntity dataQueueEntity;

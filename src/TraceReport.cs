@@ -15,7 +15,7 @@ namespace SecsGem.Core
         private int _totalRecordCount;
         private int _interval;
         private List<int> _svids;
-        private int _arrayCount;
+        private int _reportGroupSize;
         private Timer _timer;
         private string _moduleName;
         private ushort _deviceId;
@@ -30,16 +30,16 @@ namespace SecsGem.Core
         private int _recordCount = 0;
         private int _traceId;
 
-        public TraceReport(string moduleName, ushort deviceId, int traceId, int totalSample, int interval, int arrayCount, List<int> svids)
+        public TraceReport(string moduleName, ushort deviceId, int traceId, int totalSample, int interval, int reportGroupSize, List<int> svids)
         {
             _traceId = traceId;
             _deviceId = deviceId;
             _totalRecordCount = totalSample;
             _interval = interval;
-            _arrayCount = arrayCount;
+            _reportGroupSize = reportGroupSize;
             _moduleName = moduleName;
-            _svids = _svids = svids.ToList();
-            _timer = new Timer(TickCallback, null, interval, -1);
+            _svids = svids.ToList();
+            _timer = new Timer(TickCallback, null, interval, Timeout.Infinite);
         }
 
         private void TickCallback(object o)
@@ -48,8 +48,8 @@ namespace SecsGem.Core
             {
                 _recordCount++;
                 Console.WriteLine(DateTime.Now.ToString(SecsGemDataUtil.GetSystemTimeFormat(_moduleName))+"   "+string.Format("*************************************************Record Count [{0}]*************************************************", _recordCount));
-                BuilderStatusVariables();
-                if (_statusVariableItems.Count != 0 && ((_statusVariableItems.Count % (_arrayCount * _svids.Count) == 0) || _recordCount == _totalRecordCount))
+                BuildStatusVariables();
+                if (_statusVariableItems.Count != 0 && ((_statusVariableItems.Count % (_reportGroupSize * _svids.Count) == 0) || _recordCount == _totalRecordCount))
                 {
                     SecsMessage secsMessage = SecsSendMessageFactory.CreateS6F1TraceReportMessage(_deviceId, _moduleName, _traceId, _recordCount, _statusVariableItems);
                     if (secsMessage != null)
@@ -61,14 +61,14 @@ namespace SecsGem.Core
 
                 if (_recordCount >= _totalRecordCount)
                 {
-                    _timer.Change(-1, -1);
+                    _timer.Change(Timeout.Infinite, Timeout.Infinite);
                     _timer.Dispose();
                     SecsGemDataUtil.RemoveTraceReport(_moduleName, _traceId);
                     return;
                 }
                 if (_interval != 0)
                 {
-                    _timer.Change(_interval, -1);
+                    _timer.Change(_interval, Timeout.Infinite);
                 }
             }
             catch (Exception exp)
@@ -89,7 +89,7 @@ namespace SecsGem.Core
             _timer.Dispose();
         }
 
-        private void BuilderStatusVariables()
+        private void BuildStatusVariables()
         {
             for (int i = 0; i < _svids.Count; i++)
             {

@@ -31,7 +31,7 @@ namespace SecsGem.Core.Log
             RollingFileAppender roller = new RollingFileAppender();
             roller.Name = "sysLog";
             roller.Layout = new PatternLayout();
-            ((FileAppender)roller).AppendToFile = true;
+            roller.AppendToFile = true;
 
             // Files roll both by date and by size.
             roller.RollingStyle = RollingFileAppender.RollingMode.Composite;
@@ -59,16 +59,16 @@ namespace SecsGem.Core.Log
                 string fileFullPath = SC.GetStringValue("System.SECSLogFullPath");
                 if (!String.IsNullOrEmpty(fileFullPath))
                 {
-                    ((FileAppender)roller).File = fileFullPath + "\\SECS" + moduleName;
+                    roller.File = fileFullPath + "\\SECS" + moduleName;
                 }
                 else
                 {
-                    ((FileAppender)roller).File = @"Log\SECS" + moduleName;
+                    roller.File = @"Log\SECS" + moduleName;
                 }
             }
             else
             {
-                ((FileAppender)roller).File = @"Log\SECS" + moduleName;
+                roller.File = @"Log\SECS" + moduleName;
             }
 
 
@@ -149,14 +149,14 @@ namespace SecsGem.Core.Log
             try
             {
 
-                logger.Log(typeof(Logger), level, CombinMsg(msg, level, format), ex);
+                logger.Log(typeof(Logger), level, CombineMsg(msg, level, format), ex);
             }
             catch (Exception)
             {
             }
         }
 
-        string CombinMsg(string msg, Level level, LogFormat format)
+        string CombineMsg(string msg, Level level, LogFormat format)
         {
             // Direction formats replace the level tag with an arrow tag.
             string temp = "[" + level.Name + "]";

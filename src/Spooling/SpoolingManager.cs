@@ -112,7 +112,7 @@ namespace SecsGem.Core.Spooling
             {
                 // Zero means each transmit pass takes the whole spool; a positive value caps how
                 // many messages one pass dequeues.
-                SpoolingStreamAndFunctions = SC.GetValue<int>(SVID.FA_SpoolStreamAndFunction);
+                countSpoolTransmit = SC.GetValue<int>(SVID.FA_SpoolStreamAndFunction);
             }
 
             DATA.Subscribe(SVID.SpoolEnable, () => { return isEnabled; });
@@ -136,7 +136,7 @@ namespace SecsGem.Core.Spooling
             SC.SetItemValue(SVID.FA_SpoolEnable, isEnabled);
         }
 
-        private int SpoolingStreamAndFunctions = 0;
+        private int countSpoolTransmit = 0;
 
         private bool IsSpoolTransmitting = false;
 
@@ -244,7 +244,7 @@ namespace SecsGem.Core.Spooling
             List<SecsMessage> messages = null;
             SecsMessage preMessage = null;
 
-            bool isFirstTransmit = false;
+            bool isBatchTaken = false;
             IsSpoolTransmitting = true;
 
             while (isEnabled)
@@ -274,19 +274,19 @@ namespace SecsGem.Core.Spooling
                 {
                     // With a cap set, only one batch is sent per host request; the host must ask
                     // again for more.
-                    if (SpoolingStreamAndFunctions != 0 && isFirstTransmit)
+                    if (countSpoolTransmit != 0 && isBatchTaken)
                     {
                         break;
                     }
-                    else if ((!isFirstTransmit && SpoolingStreamAndFunctions != 0) || SpoolingStreamAndFunctions == 0)
+                    else if ((!isBatchTaken && countSpoolTransmit != 0) || countSpoolTransmit == 0)
                     {
-                        messages = spoolingRing.Dequeue(SpoolingStreamAndFunctions);
+                        messages = spoolingRing.Dequeue(countSpoolTransmit);
                         if (messages.Count == 0)
                         {
                             break;
                         }
 
-                        isFirstTransmit = true;
+                        isBatchTaken = true;
 
                         preMessage = messages[0];
 

@@ -21,10 +21,10 @@ namespace SecsGem.Core.Spooling
         /// <summary>
         /// Default capacity, used when the FA.SpoolingCapability setting is absent.
         /// </summary>
-        private const int CONST_SPOOLING_CAPABLELITLIES = 1000;
+        private const int DEFAULT_SPOOLING_CAPABILITY = 1000;
         private const string stringSpoolingCapability = "FA.SpoolingCapability";
 
-        private int countSpoolingCapablities = CONST_SPOOLING_CAPABLELITLIES;
+        private int spoolingCapability = DEFAULT_SPOOLING_CAPABILITY;
 
         private List<SecsMessage> spoolingRing;
 
@@ -57,10 +57,10 @@ namespace SecsGem.Core.Spooling
         {
             if (SC.ContainsItem(stringSpoolingCapability))
             {
-                countSpoolingCapablities = SC.GetValue<int>(stringSpoolingCapability);
+                spoolingCapability = SC.GetValue<int>(stringSpoolingCapability);
             }
 
-            spoolingRing = new List<SecsMessage>(countSpoolingCapablities);
+            spoolingRing = new List<SecsMessage>(spoolingCapability);
             this.overWriteSpool = overWriteSpool;
 
             startIndex = 0;
@@ -74,14 +74,14 @@ namespace SecsGem.Core.Spooling
         public bool Enque(SecsMessage message)
         {
             // A zero capacity refuses every message.
-            if (countSpoolingCapablities == 0)
+            if (spoolingCapability == 0)
             {
                 LogUtil.Error(string.Format(SpoolingCommonDefinePanel.logSpoolingCapablilitiesIsZero, message.Header.Stream, message.Header.Function));
 
                 return false;
             }
 
-            if (!CanBeEnqued(message))
+            if (!CanBeEnqueued(message))
                 return false;
 
             lock (spoolingRing)
@@ -92,7 +92,7 @@ namespace SecsGem.Core.Spooling
 
                     // Full is set once Count reaches capacity, so later adds take the overwrite
                     // path instead of growing the list.
-                    if (spoolingRing.Count >= countSpoolingCapablities)
+                    if (spoolingRing.Count >= spoolingCapability)
                     {
                         loadState = SpoolingLoadState.Full;
 
@@ -114,7 +114,7 @@ namespace SecsGem.Core.Spooling
                         // startIndex points at the oldest entry; when overwriting it wraps to 0
                         // after the last slot. E.g. capacity 3 after one overwrite: startIndex 1,
                         // oldest at slot 1.
-                        if (startIndex >= countSpoolingCapablities)
+                        if (startIndex >= spoolingCapability)
                         {
                             startIndex = 0;
                         }
@@ -143,7 +143,7 @@ namespace SecsGem.Core.Spooling
         /// </summary>
         /// <param name="message"></param>
         /// <returns></returns>
-        private bool CanBeEnqued(SecsMessage message)
+        private bool CanBeEnqueued(SecsMessage message)
         {
             // Stream 1 messages are never spooled.
             if (message.Header.Stream == 1)
@@ -217,15 +217,15 @@ namespace SecsGem.Core.Spooling
                 // leaving slot 1.
                 if (loadState == SpoolingLoadState.Full)
                 {
-                    int countTrans = countActual - startIndex;
+                    int countToEnd = countActual - startIndex;
                     int countSurplus = 0;
-                    if (countTrans < countTransmit)
+                    if (countToEnd < countTransmit)
                     {
-                        countSurplus = countTransmit - countTrans;
+                        countSurplus = countTransmit - countToEnd;
 
-                        secsMessages.AddRange(spoolingRing.GetRange(startIndex, countTrans));
+                        secsMessages.AddRange(spoolingRing.GetRange(startIndex, countToEnd));
 
-                        spoolingRing.RemoveRange(startIndex, countTrans);
+                        spoolingRing.RemoveRange(startIndex, countToEnd);
 
                         secsMessages.AddRange(spoolingRing.GetRange(0, countSurplus));
 
@@ -241,9 +241,9 @@ namespace SecsGem.Core.Spooling
 
                         // The entries before startIndex are moved to the end so the list is back
                         // in oldest-first order from slot 0 once startIndex is reset.
-                        var messagess = spoolingRing.GetRange(0, startIndex);
+                        var messagesBeforeStart = spoolingRing.GetRange(0, startIndex);
                         spoolingRing.RemoveRange(0, startIndex);
-                        spoolingRing.AddRange(messagess);
+                        spoolingRing.AddRange(messagesBeforeStart);
                     }
 
                     startIndex = 0;
