@@ -72,23 +72,23 @@ namespace SecsGem.Core.Utility
         /// </summary>
         public static List<int> GetAllEnabledAlramIds()
         {
-            List<int> tempLis = new List<int>();
+            List<int> enabledIds = new List<int>();
 
             List<int> listIds = GlobalData.DicIdAlarm.Keys.ToList<int>();
             for (int i = 0; i < listIds.Count; i++)
             {
                 int id = listIds[i];
 
-                AlarmVariable tempAlarm = GetAlarm(id); 
+                AlarmVariable alarm = GetAlarm(id); 
 
-                if (tempAlarm !=null && tempAlarm.Enabled)
+                if (alarm !=null && alarm.Enabled)
                 {
-                    tempLis.Add(id);
+                    enabledIds.Add(id);
                 }                
 
             }
            
-            return tempLis;
+            return enabledIds;
         }
     }
 }

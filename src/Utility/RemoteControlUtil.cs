@@ -3,6 +3,7 @@ namespace SecsGem.Core.Utility
     #region Using Directives
 
     using System.Collections.Generic;
+    using Constant;
     using Core.ItemModel;
     using Model;
 
@@ -31,7 +32,7 @@ namespace SecsGem.Core.Utility
 
             Item rcmdItem = null;
 
-            string key = string.Format("S{0}F{1}", secsMessage.Header.Stream, secsMessage.Header.Function);
+            string key = string.Format(CodeUtil.SxFy, secsMessage.Header.Stream, secsMessage.Header.Function);
 
             // S2F41 carries the command at index 0 and its parameters at index 1; S2F49 needs at
             // least four items, with the command at index 2 and parameters at index 3.

@@ -71,17 +71,15 @@ namespace SecsGem.Core.Utility
         /// </summary>
         public static string GetSystemTimeFormat(string moduleName)
         {
-            // Used only when the module is not registered. A registered module returns its own
-            // ClockFormat even if that is null.
-            string ret = EMIDConstDefault.CLOCK_FULLTIME;
-
             SecsGemSystemInfo info = GetSystemInfo(moduleName);
             if (info != null)
             {
                 return info.ClockFormat;
             }
 
-            return ret;
+            // Used only when the module is not registered. A registered module returns its own
+            // ClockFormat even if that is null.
+            return EMIDConstDefault.CLOCK_FULLTIME;
         }
 
         /// <summary>
@@ -235,8 +233,8 @@ namespace SecsGem.Core.Utility
             for (int i = 0; i < alarmIds.Count; i++)
             {
                 int id = alarmIds[i];
-                AlarmVariable temp = GetAlarmVariableById(moduleName, id);
-                if (temp != null && temp.Enabled)
+                AlarmVariable alarm = GetAlarmVariableById(moduleName, id);
+                if (alarm != null && alarm.Enabled)
                 {
                     alarms.Add(id);
                 }

@@ -49,7 +49,7 @@ namespace SecsGem.Core.Utility
         public static bool CheckNeedBackToSpooling(SecsMessage message)
         {
             //is not data message
-            if (message.Header.SType != 0)
+            if (message.Header.SType != EnumData.SType.DataMessage)
             {
                 return false;
             }

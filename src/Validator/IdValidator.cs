@@ -36,8 +36,6 @@ namespace SecsGem.Core.Validator
                 return ValidateType.IllegalData;
             }
 
-            var dataItems = (ListItem)data;
-
             // Each element must be a single integer item; a nested list fails.
             for (int i = 0; i < data.Count(); i++)
             {

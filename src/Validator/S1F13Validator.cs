@@ -1,4 +1,5 @@
 using SecsGem.Core.EnumData;
+using SecsGem.Core.ItemModel;
 using SecsGem.Core.Utility;
 
 namespace SecsGem.Core.Validator
@@ -13,11 +14,11 @@ namespace SecsGem.Core.Validator
         {
             ValidateType result = base.Validate(message);
             // If the base checks fail, that failure code is returned before the body is inspected.
-            if (result != 0)
+            if (result != ValidateType.OK)
             {
                 return result;
             }
-            global::SecsGem.Core.ItemModel.Item data = message.Data;
+            Item data = message.Data;
             if (data == null)
             {
                 return ValidateType.IllegalData;
@@ -36,12 +37,12 @@ namespace SecsGem.Core.Validator
                 return ValidateType.IllegalData;
             }
             // Both items must be strings; with two entries, indexes 0 and 1 are always in range.
-            global::SecsGem.Core.ItemModel.Item item = data.DataItems[0];
+            Item item = data.DataItems[0];
             if (!ItemUtil.IsString(item))
             {
                 return ValidateType.IllegalData;
             }
-            global::SecsGem.Core.ItemModel.Item item2 = data.DataItems[1];
+            Item item2 = data.DataItems[1];
             if (!ItemUtil.IsString(item2))
             {
                 return ValidateType.IllegalData;

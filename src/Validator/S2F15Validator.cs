@@ -37,8 +37,6 @@ namespace SecsGem.Core.Validator
                 return ValidateType.IllegalData;
             }
 
-            var dataItems = (ListItem)data;
-
             // 列表不能为空
             if (data.Count() == 0)
             {

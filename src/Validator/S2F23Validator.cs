@@ -37,8 +37,6 @@ namespace SecsGem.Core.Validator
                 return ValidateType.IllegalData;
             }
 
-            var dataItems = (ListItem)data;
-
             // 列表必须为5项
             if (data.Count() != 5)
             {

@@ -35,8 +35,8 @@ namespace SecsGem.Core.Validator
             if (li.Count() < 2)   // L:2
                 return ValidateType.IllegalData;
 
-            Item i_dvv = li.DataItems[0];   // DATAID U1/U2/U4
-            if (!ItemUtil.IsInteger(i_dvv))
+            Item i_dataid = li.DataItems[0];   // DATAID U1/U2/U4
+            if (!ItemUtil.IsInteger(i_dataid))
                 return ValidateType.IllegalData;
 
             if (!li.DataItems[1].IsArray)   // L:n LINKEXP:n
@@ -53,27 +53,27 @@ namespace SecsGem.Core.Validator
                 if (!li_linkexp.DataItems[k].IsArray)   // L:2
                     return ValidateType.IllegalData;
 
-                ListItem li_linkep = li_linkexp.DataItems[k] as ListItem;
+                ListItem li_link = li_linkexp.DataItems[k] as ListItem;
 
                 // Items beyond the first two in each pair are not inspected.
-                if (li_linkep.Count() < 2)
+                if (li_link.Count() < 2)
                     return ValidateType.IllegalData;
 
-                Item i_link = li_linkep.DataItems[0];   // CEID U1/U2/U4
-                if (!ItemUtil.IsInteger(i_link))
+                Item i_ceid = li_link.DataItems[0];   // CEID U1/U2/U4
+                if (!ItemUtil.IsInteger(i_ceid))
                     return ValidateType.IllegalData;
 
-                Item i_rptsn = li_linkep.DataItems[1];   // L:n 
-                if (!i_rptsn.IsArray)
+                Item i_rptids = li_link.DataItems[1];   // L:n 
+                if (!i_rptids.IsArray)
                     return ValidateType.IllegalData;
 
-                ListItem li_rptsn = i_rptsn as ListItem; // RPTSN U1/U2/U4
+                ListItem li_rptids = i_rptids as ListItem; // RPTID U1/U2/U4
 
                 // An empty report list is accepted, so a pair with no reports passes.
-                for (int j = 0; j < li_rptsn.Count(); j++)
+                for (int j = 0; j < li_rptids.Count(); j++)
                 {
-                    Item it = li_rptsn.DataItems[j];
-                    if (!ItemUtil.IsInteger(it))
+                    Item i_rptid = li_rptids.DataItems[j];
+                    if (!ItemUtil.IsInteger(i_rptid))
                         return ValidateType.IllegalData;
                 }
             }

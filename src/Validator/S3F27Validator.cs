@@ -46,8 +46,8 @@ namespace SecsGem.Core.Validator
             // Every list element must be an integer, and an empty list passes.
             for (int t = 0; t < i2.DataItems.Count; t++)
             {
-                Item title = i2.DataItems[t];
-                if (!ItemUtil.IsInteger(title)) return ValidateType.IllegalData;
+                Item psduLen = i2.DataItems[t];
+                if (!ItemUtil.IsInteger(psduLen)) return ValidateType.IllegalData;
             }
 
             return ValidateType.OK;

@@ -40,8 +40,8 @@ namespace SecsGem.Core.Validator
             Item i2 = i.DataItems[1];
             if (!ItemUtil.IsInteger(i2)) return ValidateType.IllegalData;
 
-            Item i5 = i.DataItems[2];
-            if (!ItemUtil.IsInteger(i5)) return ValidateType.IllegalData;
+            Item i3 = i.DataItems[2];
+            if (!ItemUtil.IsInteger(i3)) return ValidateType.IllegalData;
 
             return ValidateType.OK;
         }

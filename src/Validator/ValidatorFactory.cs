@@ -4,6 +4,7 @@ namespace SecsGem.Core.Validator
 
     using System.Collections.Generic;
     using Aitex.Core.Util;
+    using Constant;
 
     #endregion Using Directives
 
@@ -32,19 +33,19 @@ namespace SecsGem.Core.Validator
         {
             // The key has no zero padding, e.g. stream 2 function 41 gives "S2F41", matching the
             // dictionary keys.
-            string key = string.Format("S{0}F{1}", secsMessage.Header.Stream, secsMessage.Header.Function);
+            string key = string.Format(CodeUtil.SxFy, secsMessage.Header.Stream, secsMessage.Header.Function);
 
-            SecsMessageValidator Validator = null;
+            SecsMessageValidator validator = null;
             if (validatorDic.ContainsKey(key))
             {
-                Validator = validatorDic[key];
+                validator = validatorDic[key];
             }
             else
             {
-                Validator = notSupportValidator;
+                validator = notSupportValidator;
             }
 
-            return Validator;
+            return validator;
         }
 
         #endregion Methods
