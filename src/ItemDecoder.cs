@@ -15,18 +15,18 @@ namespace SecsGem.Core
             }
 
             //byte1
-            byte bt = bytes[startIndex];
-            byte format = (byte)(bt >> 2);
-            byte lengthByte = (byte)(bt & 0x3);
-            if (lengthByte > bytes.Length - startIndex - 1)
+            byte formatByte = bytes[startIndex];
+            byte format = (byte)(formatByte >> 2);
+            byte lengthByteCount = (byte)(formatByte & 0x3);
+            if (lengthByteCount > bytes.Length - startIndex - 1)
             {
                 throw new ArgumentException("Item length field exceeds message size.");
             }
 
             //byte2
             byte[] lengthByteArray = new byte[4];
-            byte[] dest = new byte[lengthByte];
-            Array.Copy(bytes, startIndex + 1, dest, 0, lengthByte);
+            byte[] dest = new byte[lengthByteCount];
+            Array.Copy(bytes, startIndex + 1, dest, 0, lengthByteCount);
             Array.Reverse(dest);
             Array.Copy(dest, 0, lengthByteArray, 0, dest.Length);
             int length = BitConverter.ToInt32(lengthByteArray, 0);
@@ -36,7 +36,7 @@ namespace SecsGem.Core
 
             Item item = null;
 
-            int next = startIndex + 1 + lengthByte;
+            int next = startIndex + 1 + lengthByteCount;
 
             switch (format)
             {
@@ -108,8 +108,8 @@ namespace SecsGem.Core
                         }
                         else
                         {
-                            var item1 = Decode(bytes, ref startIndex);
-                            item.AddItem(item1);
+                            var childItem = Decode(bytes, ref startIndex);
+                            item.AddItem(childItem);
                         }
                     }
                     break;

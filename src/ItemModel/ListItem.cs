@@ -47,10 +47,10 @@ namespace SecsGem.Core.ItemModel
         /// </summary>
         public override void AddList()
         {
-            Item tmpItem = new ListItem();
-            DataItems.Add(tmpItem);
-            _listItems.Add(tmpItem);
-            tmpItem.HasParentList = true;
+            Item childList = new ListItem();
+            DataItems.Add(childList);
+            _listItems.Add(childList);
+            childList.HasParentList = true;
         }
 
         /// <summary>
